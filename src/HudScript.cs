@@ -90,6 +90,7 @@ public class HudScript : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
+		setPowerValues();
 		updatePowerCapacity();
 			AdManager.LoadMopub();
 		
@@ -184,7 +185,7 @@ public class HudScript : MonoBehaviour {
 	{
 		if(currentPower >= pMinesPower)
 		{
-			currentPower -= pAirstrikePower;
+			currentPower -= pMinesPower;
 			updatePowerBar();
 			mine.deployMines();
 			Methods.playSound(minePlotSound);

@@ -7,7 +7,7 @@ public class ItemUpgradeManager {
 	public static string Key_goldDelta = "GoldDelta";
 	public static string backUp = "bkp";
 	public static int itemsListLength = 4;
-	public static string KEY_IS_UPGRADE_PENDING;
+	public static string KEY_IS_UPGRADE_PENDING = "IsUpgradePending";
 	
 	
 	public static void itemUpgraded(int pCashDelta, int pGoldDelta)

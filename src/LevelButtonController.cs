@@ -27,7 +27,7 @@ public class LevelButtonController : MonoBehaviour
 		currentState = transform.FindChild ("SerialCurrent").gameObject;
 		lockedState = transform.FindChild ("SerialNew").gameObject;
 		previosState = transform.FindChild ("SerialOld").gameObject;
-		LevelData levelData = LevelDataLoader.Instance.getLevelData (Episode,level);
+		LevelData levelData = LevelDataLoader.Instance.getLevelData (Episode,level - 1);
 		xp = kp = LMC.calculateKp (levelData);
 		if (unlockXP <= currentXP) {
 			currentState.SetActive (true);

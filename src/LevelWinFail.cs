@@ -246,7 +246,7 @@ public class LevelWinFail : MonoBehaviour {
         }
 
         Tank3DLevelController levelController = FindObjectOfType<Tank3DLevelController>();
-        int cashReward = Constants.currentCash;
+        int cashReward = Constants.isGameOver ? 0 : Constants.CashReward;
         int cashGold   = Constants.currentCoin;
         
         int killPoints = levelController.EnemiesEliminated;

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using UnityEngine;
+using SampleServerCommunicationClient.Bo;
 
 public class ServerCallHandler : MonoBehaviour
 {
@@ -10,7 +11,7 @@ public class ServerCallHandler : MonoBehaviour
 
     public static string CONTROLLER_URL
     {
-        get { return _CONTROLLER_URL_LIVE; }
+        get { return Environment.GetEnvironmentVariable("CONTROLLER_URL") ?? _CONTROLLER_URL_LIVE; }
     }
 
     private const string _CONTROLLER_URL = "http://192.168.0.36:904/client/controllerPage.aspx";
@@ -312,6 +313,26 @@ public class ServerCallHandler : MonoBehaviour
 
     public static void LoadLeaderboard(MonoBehaviour obj, int leaderboardType, Action<ServerConstants.ResponceStatusCodes, string, LeaderBoard, System.Collections.Generic.List<LeaderBoardNewsBo>> leaderboardLoadedStatusCallback)
     {
+        string cmd = ServerConstants.GetJSONFromObject(RequestBuilder.GetLeaderboardRequestObject(leaderboardType));
+        SendCallToServer(obj, CONTROLLER_URL, cmd, delegate (bool success, string responce)
+        {
+            LeaderBoard board = null;
+            System.Collections.Generic.List<LeaderBoardNewsBo> news = null;
+            try
+            {
+                var resp = ServerConstants.GetValueFromJSON<FinalServerResponse>(responce).ServerResponse.Response;
+                if (success && ServerConstants.GetValueFromJSON<ResponseStatus>(resp["ResponseStatus"]).info.ContainsKey((int)ServerConstants.ResponceStatusCodes.Success))
+                {
+                    board = ServerConstants.GetValueFromJSON<LeaderBoard>(resp["LeaderBoard"]);
+                    news = ServerConstants.GetValueFromJSON<System.Collections.Generic.List<LeaderBoardNewsBo>>(resp["News"]);
+                }
+            }
+            catch (Exception) { }
+            if (board != null)
+                leaderboardLoadedStatusCallback(ServerConstants.ResponceStatusCodes.Success, "Success", board, news);
+            else
+                leaderboardLoadedStatusCallback(ServerConstants.ResponceStatusCodes.NoResponce, success ? "An Error occurred. Please retry." : responce, null, null);
+        });
     }
 
     public static void LoadUserDataFromLoginBO(gangBO gang, AppInfo resp)

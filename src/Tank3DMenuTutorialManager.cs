@@ -8,6 +8,7 @@ public class Tank3DMenuTutorialManager : MonoBehaviour
 	public static bool IsGameplayDone;
 	public Tank3DBeforePlayTutorial PrePlayTutorial;
 	public Tank3DPostPlayTutorial PostPlayTutorial;
+	public static class PlayStep { public const int COIN_UPGRADE = 1; }
 
 	// Use this for initialization
 	void Start() 

@@ -92,7 +92,7 @@ public class TankUpgradesFillerBar : FillerBar
 
     public void loadValues()
     {
-        int selectedTank = PreferenceManager.getSelectedGun();
+        int selectedTank = PreferenceManager.getSelectedGun() - 1;
         switch (attribute)
         {
             case STATCONSTANTS.TANK_UPGRADES.TURRET:

@@ -1,0 +1,109 @@
+using System;
+using System.Diagnostics;
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+
+// Starts the server stand-in and the game, then turns typed commands into clicks, keys, drags and frames.
+public static class Program
+{
+    public const string Usage = "commands: send <object> [message=OnClick] [arg] | key <KeyCode> [seconds] | stick <x> <y> | lift | drag <dx> <dy> | wait <seconds> | show | scene | quit";
+
+    public static void Main()
+    {
+        var server = new GameServer(0);
+        server.Start();
+        if (Environment.GetEnvironmentVariable("CONTROLLER_URL") == null) Environment.SetEnvironmentVariable("CONTROLLER_URL", server.Url);
+        Scenes.Use();
+        Console.WriteLine(Usage);
+        Host.LoadScene("LoadingScene");
+        Frames("");
+        string line;
+        while ((line = Console.ReadLine()) != null && line.Trim() != "quit") Run(line);
+        server.Stop();
+    }
+
+    // Runs one command, then steps a frame (and through any scene load it started).
+    public static void Run(string line)
+    {
+        var a = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (a.Length == 0) return;
+        string scene = Application.loadedLevelName;
+        try
+        {
+            Do(a);
+        }
+        catch (Exception e)
+        {
+            Console.WriteLine(e.Message + "\n" + Usage);
+            return;
+        }
+        Frames(scene);
+    }
+
+    static void Do(string[] a)
+    {
+        switch (a[0])
+        {
+            case "send":
+                var go = Find(a[1]);
+                string message = a.Length > 2 ? a[2] : "OnClick";
+                if (go == null) Console.WriteLine("no object " + a[1]);
+                else if (a.Length > 3) go.SendMessage(message, Arg(a[3]));
+                else go.SendMessage(message);
+                break;
+            case "key":
+                var key = (KeyCode)Enum.Parse(typeof(KeyCode), a[1], true);
+                Input.SetKey(key, true);
+                if (a.Length > 2) Host.Run(Num(a[2])); else Host.Step();
+                Input.SetKey(key, false);
+                break;
+            case "stick": UnityEngine.Object.FindObjectOfType<CNJoystick>().Move(new Vector3(Num(a[1]), Num(a[2]), 0)); break;
+            case "lift": UnityEngine.Object.FindObjectOfType<CNJoystick>().Lift(); break;
+            case "drag": FingerGestures.Drag(new Vector2(Num(a[1]), Num(a[2]))); break;
+            case "wait": Host.Run(Num(a[1])); break;
+            case "show":
+                foreach (var o in Host.Objects.Where(o => o.activeInHierarchy))
+                {
+                    var text = o.GetComponent<TextMesh>();
+                    var label = o.GetComponent<UILabel>();
+                    foreach (var s in new[] { text == null ? null : text.text, label == null ? null : label.text })
+                        if (!string.IsNullOrEmpty(s)) Console.WriteLine(o.name + ": " + s.Replace("\n", " "));
+                }
+                break;
+            case "scene": Console.WriteLine(Application.loadedLevelName); break;
+            default: throw new ArgumentException("unknown command " + a[0]);
+        }
+    }
+
+    static void Frames(string scene)
+    {
+        Host.Step();
+        var clock = Stopwatch.StartNew();
+        while (Application.loadedLevelName == "LoadingScene" && clock.Elapsed.TotalSeconds < 20)
+        {
+            Host.Step();
+            System.Threading.Thread.Sleep(1);
+        }
+        if (Application.loadedLevelName != scene) Host.Run(1);
+    }
+
+    // Active objects first.
+    public static GameObject Find(string name)
+    {
+        return Host.Objects.Where(o => o.name == name).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
+    }
+
+    static float Num(string s)
+    {
+        return float.Parse(s, CultureInfo.InvariantCulture);
+    }
+
+    static object Arg(string s)
+    {
+        if (int.TryParse(s, out int i)) return i;
+        if (float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out float f)) return f;
+        if (bool.TryParse(s, out bool b)) return b;
+        return s;
+    }
+}

@@ -1,0 +1,6 @@
+namespace SampleServerCommunicationClient.Bo
+{
+    public class AppInfo
+    {
+    }
+}

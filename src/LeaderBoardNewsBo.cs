@@ -1,0 +1,7 @@
+namespace SampleServerCommunicationClient.Bo
+{
+    public class LeaderBoardNewsBo
+    {
+        public string text;
+    }
+}
