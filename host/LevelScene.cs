@@ -30,6 +30,14 @@ public static partial class Scenes
         hud.PauseButton = Kit.Make("PauseButton", hudCam).transform;
         Kit.Fill(hud, 2, null, "player", "airstrike", "mine", "store", "levelFailComplete");
         foreach (var o in new[] { hud.pausePanel, hud.promoPanel, hud.promoPanel2, hud.headShot, hud.wingShot, hud.distaceShot }) o.SetActive(false);
+        // The power-up buttons act on a plain player (shield, health) and an airstrike and mines kept off until used.
+        hud.player = Kit.Add<PlayerScript>("Player", hudCam);
+        hud.player.hud = hud;
+        hud.player.shield = Kit.Make("Shield", hud.player).Off();
+        hud.airstrike = Kit.Add<AirStrikeScript>("Airstrike");
+        hud.mine = Kit.Add<PowerMineScript>("Mines");
+        hud.airstrike.gameObject.SetActive(false);
+        hud.mine.gameObject.SetActive(false);
         var result = Kit.Add<LevelWinFail>("LevelWinFail", hudCam);
         hud.levelFailComplete = result.gameObject;
         result.HudItems = hud.hudItems;
@@ -41,9 +49,11 @@ public static partial class Scenes
         var loader = Kit.Add<PlayerAttributesLoader>("PlayerAttributesLoader");
         loader.SingleJoystick = stick.gameObject;
         loader.DoubleJoystick = sticks;
-        loader.tanks = Each(4, i => PlayerTank(loader, stick, move, aim, hud.aim));
+        var marker = Kit.Make("AimMarker", hud.hudItems); // hidden with the HUD items, back on resume
+        loader.tanks = Each(4, i => PlayerTank(loader, stick, move, aim, marker));
         var toggle = Kit.Add<TmpJoyControl>("JoystickButton", hudCam);
-        toggle.tank = loader.tanks[Mathf.Clamp(PreferenceManager.getSelectedGun() - 1, 0, 3)];
+        bool promo = Constants.retryWithPromoTank && Constants.discountedWeaponInfo != null; // the loader's choice
+        toggle.tank = loader.tanks[Mathf.Clamp((promo ? (int)Constants.discountedWeaponInfo.id : PreferenceManager.getSelectedGun()) - 1, 0, 3)];
         toggle.SingleJoystick = loader.SingleJoystick;
         toggle.DoubleJoystick = sticks;
 
@@ -127,7 +137,7 @@ public static partial class Scenes
         }
     }
 
-    // Mission 1's tutorial; once it has been played the three tanks are plain enemies.
+    // Mission 1's tutorial (its encounters and arrows go off with it); once it has been played the three tanks are plain enemies.
     static void Tutorial(HudScript hud, Transform hudCam)
     {
         bool done = Tank3DMenuTutorialManager.IsPrePlayTutorialDone();
@@ -142,13 +152,13 @@ public static partial class Scenes
         if (!done) { tut.Tank1.gameObject.SetActive(false); tut.Tank3.gameObject.SetActive(false); }
         for (int i = 0; i < 4; i++)
         {
-            var e = Kit.Add<Tank3DEncounter>("TankEncounter" + i);
+            var e = Kit.Add<Tank3DEncounter>("TankEncounter" + i, tut);
             e.Id = i;
             Box(e.gameObject.At(0, 0, 10 + 20 * i), new Vector3(20, 6, 4), 0, true);
             e.gameObject.SetActive(i == 0);
             Kit.Set(tut, "TankEncounter" + i, e.transform);
         }
-        var arrows = Kit.Add<Tank3DAnimator>("ArrowTrail");
+        var arrows = Kit.Add<Tank3DAnimator>("ArrowTrail", tut);
         arrows.ArrowsPerSecond = 4;
         arrows.Arrows = Each(8, i => Kit.Make("Arrow" + i, arrows).At(0, 0, 5 * i).transform);
         tut.ArrowAnimator = arrows.transform;

@@ -11,7 +11,12 @@ public static partial class Scenes
         Kit.Make("Scenery", Kit.Add<EnvironmentManager>("Environment", null, Constants.T_ENV_LOCATOR));
 
         var shop = Kit.Add<WorkshopTouchHandler>("Workshop");
-        shop.gameObject.AddComponent<Rigidbody>();
+        // The tank turns by drags only in the store (NewStoreScript enables the handler and frees the body).
+        var body = shop.gameObject.AddComponent<Rigidbody>();
+        body.isKinematic = true;
+        body.angularDrag = 5;
+        shop.enabled = false;
+        shop.transform.localEulerAngles = new Vector3(0, -33.6f, 0);
         shop.workShopCam = Kit.Fill(Kit.Add<AnimateTweenUsingPositionRotationArray>("WorkshopCam"), 6).gameObject;
         Kit.Fill(shop);
         Kit.Make("PlayerTank", shop, null, typeof(Animation), typeof(MenuTankTrackScript));
@@ -90,7 +95,10 @@ public static partial class Scenes
 
         var tutorials = Kit.Add<Tank3DMenuTutorialManager>("MenuTutorial");
         tutorials.PrePlayTutorial = Kit.Add<Tank3DBeforePlayTutorial>("BeforePlayTutorial", tutorials);
-        tutorials.PrePlayTutorial.OptionsButton = Kit.Make("OptionsButton").transform;
+        var options = Kit.Add<NGUIButtonOnClickFire>("OptionsButton");
+        options.target = menu.gameObject;
+        options.message = "OnOptionsPressed";
+        tutorials.PrePlayTutorial.OptionsButton = options.transform;
         tutorials.PostPlayTutorial = Kit.Add<Tank3DPostPlayTutorial>("PostPlayTutorial", tutorials);
         foreach (Component t in new Component[] { tutorials.PrePlayTutorial, tutorials.PostPlayTutorial })
         {
@@ -120,6 +128,11 @@ public static partial class Scenes
         textures.one = Kit.Material("Texture1");
         textures.two = Kit.Material("Texture2");
         textures.three = Kit.Material("Texture3");
+
+        // Screens slide between on screen (positionTarget 0) and off screen (1), where they start.
+        foreach (var t in Host.Objects.SelectMany(o => o.GetComponents<AnimateTweenUsingPositionArray>()))
+            if (t.GetType() == typeof(AnimateTweenUsingPositionArray) && t.positionTarget.All(p => p == Vector3.zero))
+                t.transform.localPosition = t.positionTarget[1] = new Vector3(0, -20, 0);
     }
 
     static int Stat(STATCONSTANTS.TANK_UPGRADES a)

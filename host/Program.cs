@@ -7,7 +7,7 @@ using UnityEngine;
 // Starts the server stand-in and the game, then turns typed commands into clicks, keys, drags and frames.
 public static class Program
 {
-    public const string Usage = "commands: send <object> [message=OnClick] [arg] | key <KeyCode> [seconds] | stick <x> <y> | lift | drag <dx> <dy> | wait <seconds> | show | scene | quit";
+    public const string Usage = "commands: send <object> [message=OnClick] [arg] | key <KeyCode> [seconds] | stick <x> <y> [stick] | lift [stick] | drag <dx> <dy> | wait <seconds> | goto <object> <x> <y> <z> | load <scene> (e.g. Shooter3) | show | scene | quit";
 
     public static void Main()
     {
@@ -58,10 +58,12 @@ public static class Program
                 if (a.Length > 2) Host.Run(Num(a[2])); else Host.Step();
                 Input.SetKey(key, false);
                 break;
-            case "stick": UnityEngine.Object.FindObjectOfType<CNJoystick>().Move(new Vector3(Num(a[1]), Num(a[2]), 0)); break;
-            case "lift": UnityEngine.Object.FindObjectOfType<CNJoystick>().Lift(); break;
+            case "stick": Stick(a, 3).Move(new Vector3(Num(a[1]), Num(a[2]), 0)); break;
+            case "lift": Stick(a, 1).Lift(); break;
             case "drag": FingerGestures.Drag(new Vector2(Num(a[1]), Num(a[2]))); break;
             case "wait": Host.Run(Num(a[1])); break;
+            case "goto": Find(a[1]).transform.position = new Vector3(Num(a[2]), Num(a[3]), Num(a[4])); break; // no physics: places what the player would drive there
+            case "load": Host.LoadScene(a[1]); break;
             case "show":
                 foreach (var o in Host.Objects.Where(o => o.activeInHierarchy))
                 {
@@ -92,6 +94,12 @@ public static class Program
     public static GameObject Find(string name)
     {
         return Host.Objects.Where(o => o.name == name).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
+    }
+
+    // The named stick (e.g. TurretStick), else the first one on screen.
+    static CNJoystick Stick(string[] a, int i)
+    {
+        return a.Length > i ? Find(a[i]).GetComponent<CNJoystick>() : UnityEngine.Object.FindObjectOfType<CNJoystick>();
     }
 
     static float Num(string s)

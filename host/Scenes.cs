@@ -20,7 +20,8 @@ public static partial class Scenes
     {
         if (name == "LoadingScene") Kit.Add<SwitchScreenScript>("SwitchScreen");
         else if (name == "Menu") Menu();
-        else if (name.StartsWith("LevelScene") && int.TryParse(name.Substring(10), out int n)) Level(n);
+        else if (name.StartsWith("LevelScene") && (int.TryParse(name.Substring(10), out int n) || name == "LevelScene")) Level(n > 0 ? n : Constants.Selected_Level);
+        else if (name.StartsWith("Shooter") && int.TryParse(name.Substring(7), out int m)) BuildShooter(LevelDataLoader.Instance.getLevelData((m + 3) / 4, m - 1), m);
         else Debug.LogError("No scene " + name);
     }
 

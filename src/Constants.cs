@@ -40,7 +40,7 @@ public static class Constants
     public static bool isComingFromGameplay;
     public static bool isComingFromTutorial;
     public static bool ShouldShowLevelUp;
-    public static bool shouldShowPromoWeapon;
+    public static bool shouldShowPromoWeapon = true; // the login only ever turns it off
     public static bool hasPlayedWithPromo;
     public static bool retryWithPromoTank;
     public static int RATEUS_COUNTER;

@@ -29,6 +29,8 @@ public class LevelButtonController : MonoBehaviour
 		previosState = transform.FindChild ("SerialOld").gameObject;
 		LevelData levelData = LevelDataLoader.Instance.getLevelData (Episode,level - 1);
 		xp = kp = LMC.calculateKp (levelData);
+		foreach (TextMesh t in KPCount)
+			t.text = kp.ToString ();
 		if (unlockXP <= currentXP) {
 			currentState.SetActive (true);
 			lockedState.SetActive (false);

@@ -663,7 +663,7 @@ public class MainMenu : MonoBehaviour
             GAManager.LogDesignEvent("MainMenuScreen:PlayButtonMainMenu");
             GAManager.LogDesignEvent("MainMenuScreen:PlayButtonMainMenu:TankArea");
         }
-        else if (currentView == View.LEVELSMAIN)
+        else if (currentView == View.LEVELSMAIN || currentView == View.LEVELSSERIAL)
         {
             if (loadingEnergy)
             {
@@ -784,7 +784,7 @@ public class MainMenu : MonoBehaviour
             SwitchScreenScript.Target = "DragonScene" + Constants.Selected_Level.ToString();
         }
 
-        SwitchScreenScript.Target = "LevelScene" + Constants.Selected_Level;
+        SwitchScreenScript.Target = "LevelScene" + (Constants.Selected_Level < 0 ? PreferenceManager.getRandomLevelNumber() : Constants.Selected_Level);
         Constants.Bullet_Fired = 0;
         Application.LoadLevel("LoadingScene");
     }

@@ -613,7 +613,9 @@ public class MouseLook : MonoBehaviour
             {
                 isDown = true;
                 canFire = false;
+                Invoke("enableFireControl", FIRE_RATE);
                 Constants.Bullet_Fired++;
+                Constants.PlayerHasFired = true;
 
                 if (currentMuzzle != null)
                 {

@@ -611,6 +611,7 @@ public class NewStoreScript : MonoBehaviour {
                 OnClipSize();
                 break;
         }
+        IsFromUpdate = false;
         if (CashUpgrade)
         {
             Constants.decrementPlayerCash(RquiredCash);

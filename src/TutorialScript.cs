@@ -116,7 +116,8 @@ public class TutorialScript : MonoBehaviour {
     }
     void OnEnable() 
     {
-        
+        HudScript.OnShieldPressed += OnAirStrikePressed;
+        HudScript.OnRefillBtnPressed += OnRefillPressed;
     }
     void OnDisable()
     {

@@ -59,7 +59,19 @@ namespace UnityEngine
         public bool isKinematic { get; set; }
         public bool freezeRotation { get; set; }
         public void AddForce(Vector3 force) { }
-        public void AddRelativeTorque(float x, float y, float z) { }
+        public float angularDrag { get; set; } = 0.05f;
+        Vector3 spin; // radians per second
+        // A torque (inertia 1 per unit of mass) turns a body that is not kinematic in the fixed steps; angularDrag slows it.
+        public void AddRelativeTorque(float x, float y, float z)
+        {
+            if (!isKinematic) spin += transform.TransformDirection(new Vector3(x, y, z)) * (Time.deltaTime / mass);
+        }
+        internal void Turn(float dt)
+        {
+            if (isKinematic || spin == Vector3.zero) return;
+            transform.rotation = Quaternion.AngleAxis(spin.magnitude * Mathf.Rad2Deg * dt, spin.normalized) * transform.rotation;
+            spin *= Mathf.Clamp01(1 - angularDrag * dt);
+        }
     }
 
     public struct RaycastHit
@@ -68,7 +80,7 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
-        public Transform transform => collider?.transform;
+        public Transform transform { get { for (var t = collider?.transform; t != null; t = t.parent) if (t.GetComponent<Rigidbody>() != null) return t; return collider?.transform; } }
     }
 
     public struct LayerMask
@@ -116,6 +128,7 @@ namespace UnityEngine
 
         internal static void Step()
         {
+            foreach (var b in Host.ActiveObjects().SelectMany(g => g.GetComponents<Rigidbody>())) b.Turn(Time.deltaTime);
             var live = Colliders().ToArray();
             var corners = live.Select(c => c.Corners()).ToArray();
             var now = new HashSet<(Collider, Collider)>();
