@@ -10,8 +10,8 @@ public static class STATCONSTANTS
     public static float[] GunMaxArmor = { 190f, 215f, 240f, 265f };
     public static float[] GunMinBarrel = { 1.2f, 1.1f, 1.0f, 0.9f };
     public static float[] GunMaxBarrel = { 3.0f, 2.9f, 2.8f, 2.7f };
-    public static float[] GunMinEngine = { 0f, 10f, 20f, 30f };
-    public static float[] GunMaxEngine = { 45f, 55f, 65f, 75f };
+    public static float[] GunMinEngine = { 5f, 10f, 20f, 30f };
+    public static float[] GunMaxEngine = { 50f, 55f, 65f, 75f };
 
     public const int WEAPON_COUNT = 25;
     public static float[] GunMinReloadTime = Table(0.5f, 0f);

@@ -60,25 +60,25 @@ public class TankLevelTests : GameTest
     {
         Level();
         Run("key UpArrow");
-        Assert.Equal(new[] { 50f, 50f }, Torque);
+        Assert.Equal(new[] { 55f, 55f }, Torque);
         Run("key DownArrow");
-        Assert.Equal(-33.3f, Torque[0]);
+        Assert.Equal(-36.7f, Torque[0]);
         Run("key RightArrow");
-        Assert.Equal(new[] { 63f, -60f }, Torque);
+        Assert.Equal(new[] { 69.3f, -66f }, Torque);
         Run("key LeftArrow");
-        Assert.Equal(new[] { -60f, 69.3f }, Torque);
+        Assert.Equal(new[] { -66f, 76.2f }, Torque);
         Run("wait 0.1");
         Assert.Equal(new[] { 0f, 0f }, Torque);
 
         var move = Obj("TankMove").GetComponent<AudioSource>();
         var turret = Tracks.TankTurret.transform;
         Run("stick 0 1", "wait 0.02");
-        Assert.Equal(new[] { 50f, 50f }, Torque);
+        Assert.Equal(new[] { 55f, 55f }, Torque);
         Assert.True(move.isPlaying);
         Run("stick 1 0", "wait 1");
         Assert.Equal(15.6f, turret.eulerAngles.y, 1);
         Run("stick 0 1", "wait 0.02");
-        Assert.Equal(new[] { 63f, -60f }, Torque);
+        Assert.Equal(new[] { 69.3f, -66f }, Torque);
         Run("lift", "wait 0.1");
         Assert.False(move.isPlaying);
         Assert.Equal(new[] { 0f, 0f }, Torque);
@@ -99,11 +99,11 @@ public class TankLevelTests : GameTest
         Tracks.rightMiddle.rpm = 80;
         Input.SetKey(KeyCode.UpArrow, true);
         Run("wait 0.1");
-        Assert.Equal(new[] { 25f, 25f }, Torque);
+        Assert.Equal(new[] { 27.5f, 27.5f }, Torque);
 
         Tracks.rightMiddle.rpm = Tracks.leftMiddle.rpm = -10;
         Run("key LeftArrow");
-        Assert.Equal(new[] { 60f, -69.3f }, Torque);
+        Assert.Equal(new[] { 66f, -76.2f }, Torque);
         Input.SetKey(KeyCode.UpArrow, false);
 
         foreach (var w in Tank.GetComponentsInChildren<WheelCollider>()) w.isGrounded = false;
