@@ -27,7 +27,6 @@ public static class Constants
     public static string Level_Message = "";
     public static int Level_XP;
     public static bool CurrentLevelRequiresSniper;
-    public static int currentCash;
     public static int currentCoin;
 
     // Flow between screens
