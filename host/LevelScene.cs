@@ -8,9 +8,7 @@ public static partial class Scenes
         Sounds();
         Kit.Fill(Kit.Add<Tank3DSoundManager>("SoundManager"));
         Box(Kit.Make("Ground"), new Vector3(1000, 1, 1000), -0.5f);
-        var follow = Kit.Add<SmoothFollow>("CameraRig");
-        Kit.Fill(follow, 4, null, "target");
-        Kit.Fill(Kit.Make("Main Camera", follow, "MainCamera", typeof(Camera), typeof(CameraEffects)).GetComponent<CameraEffects>());
+        Kit.Make("Main Camera", Kit.Add<SmoothFollow>("CameraRig"), "MainCamera", typeof(Camera), typeof(CameraEffects));
 
         var hudCam = Kit.Make("HUDCamera", null, null, typeof(Camera), typeof(tk2dCamera), typeof(tempEvent)).transform;
         var reload = Kit.Add<UISprite>("ReloadBar", hudCam);

@@ -5,7 +5,6 @@ public static partial class Scenes
 {
     static void Menu()
     {
-        Sounds();
         Kit.Fill(Kit.Add<Tank3DSoundManager>("SoundManager"));
         Kit.Make("Main Camera", Kit.Make("CameraRig").transform, "MainCamera", typeof(Camera));
         Kit.Make("Scenery", Kit.Add<EnvironmentManager>("Environment", null, Constants.T_ENV_LOCATOR));
@@ -39,7 +38,7 @@ public static partial class Scenes
         foreach (var f in new Component[] { menu.tutorialFlow1, menu.tutorialFlow4, menu.tutorialFlow5, menu.sparks.transform, menu.errorScreen }) f.gameObject.SetActive(false);
         menu.BG.gameObject.AddComponent<AudioSource>();
         Kit.Fill(menu.Leaderboard.gameObject.AddComponent<LeaderboardViewHandler>());
-        Kit.Fill(menu.RateUs.gameObject.AddComponent<RateUsScript>());
+        menu.RateUs.gameObject.AddComponent<RateUsScript>();
         panel.RetryScreen = menu.errorScreen;
         Kit.Fill(panel);
 

@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -7,7 +6,7 @@ using UnityEngine;
 // Starts the server stand-in and the game, then turns typed commands into clicks, keys, drags and frames.
 public static class Program
 {
-    public const string Usage = "commands: send <object> [message=OnClick] [arg] | key <KeyCode> [seconds] | stick <x> <y> [stick] | lift [stick] | drag <dx> <dy> | wait <seconds> | goto <object> <x> <y> <z> | load <scene> (e.g. Shooter3) | show | scene | quit";
+    const string Usage = "commands: send <object> [message=OnClick] [arg] | key <KeyCode> [seconds] | stick <x> <y> [stick] | lift [stick] | drag <dx> <dy> | wait <seconds> | goto <object> <x> <y> <z> | load <scene> (e.g. Shooter3) | show | scene | quit";
 
     public static void Main()
     {
@@ -81,17 +80,12 @@ public static class Program
     static void Frames(string scene)
     {
         Host.Step();
-        var clock = Stopwatch.StartNew();
-        while (Application.loadedLevelName == "LoadingScene" && clock.Elapsed.TotalSeconds < 20)
-        {
-            Host.Step();
-            System.Threading.Thread.Sleep(1);
-        }
+        for (int i = 0; i < 10 && Application.loadedLevelName == "LoadingScene"; i++) Host.Step();
         if (Application.loadedLevelName != scene) Host.Run(1);
     }
 
     // Active objects first.
-    public static GameObject Find(string name)
+    static GameObject Find(string name)
     {
         return Host.Objects.Where(o => o.name == name).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
     }

@@ -5,9 +5,9 @@ using UnityEngine;
 // The build list and the builder of each scene.
 public static partial class Scenes
 {
-    public const int Missions = 4 * LevelDataLoader.MissionsPerEpisode;
+    const int Missions = 4 * LevelDataLoader.MissionsPerEpisode;
 
-    public static List<string> Names = new[] { "LoadingScene", "Menu" }
+    static List<string> Names = new[] { "LoadingScene", "Menu" }
         .Concat(Enumerable.Range(1, Missions).Select(i => "LevelScene" + i)).ToList();
 
     public static void Use()
@@ -16,7 +16,7 @@ public static partial class Scenes
         Host.SceneBuilder = Build;
     }
 
-    public static void Build(string name)
+    static void Build(string name)
     {
         if (name == "LoadingScene") Kit.Add<SwitchScreenScript>("SwitchScreen");
         else if (name == "Menu") Menu();
@@ -25,7 +25,7 @@ public static partial class Scenes
         else Debug.LogError("No scene " + name);
     }
 
-    // The scene's music and the named sounds Constants.getAudioFromContainer looks up.
+    // The level's music (HudScript) and the named sounds Constants.getAudioFromContainer looks up.
     static void Sounds()
     {
         var box = Kit.Make("AudioSource", null, null, typeof(AudioSource));

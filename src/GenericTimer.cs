@@ -8,7 +8,7 @@ public class GenericTimer : MonoBehaviour
 
 	void Update()
 	{
-		RemainingSeconds = Mathf.Clamp(RemainingSeconds - Time.deltaTime, 0f, float.MaxValue);
+		RemainingSeconds = Mathf.Max(RemainingSeconds - Time.deltaTime, 0f);
 		if (text != null)
 			text.text = System.TimeSpan.FromSeconds(Mathf.Ceil(RemainingSeconds)).ToString();
 	}

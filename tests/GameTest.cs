@@ -32,7 +32,7 @@ public abstract class GameTest
         return server;
     }
 
-    // Arrays and plain objects are copied anew, so one test's changes don't reach the next.
+    // Arrays are cloned and plain objects made anew, so one test's changes don't reach the next.
     static object Copy(object v)
     {
         if (v is Array a) return a.Clone();

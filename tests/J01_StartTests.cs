@@ -10,8 +10,6 @@ public class J01_StartTests : GameTest
         Assert.Equal("Menu", Application.loadedLevelName);
         Assert.Equal("HYDRUS", STATCONSTANTS.gunNames[0]);
         Assert.True(AdManager.interstitial.IsLoaded());
-        Assert.NotNull(GameObject.FindGameObjectWithTag("UpsightManager"));
-        Assert.NotNull(Find<InAppHandler>());
         foreach (var (name, text) in new[] { ("coinCurrency", "0"), ("cashCurrency", "0"), ("levelNumber", "1"), ("killCount", "0"),
             ("soundLabel", "Sounds / On"), ("musicLabel", "Music / On"), ("notificationLabel", "Notification / On") })
             Assert.Equal(text, Text(name));

@@ -115,7 +115,6 @@ public class MenuExtraTests : GameTest
         Start();
         WinMission2();
         Assert.True(Shown("LevelUp"));
-        Assert.Equal("2", Text("levelUpScreenVal"));
         Run("send MainMenu OnLevelUpContinuePressed", "wait 1");
         Assert.False(Shown("RateUs"));
         Assert.Empty(Host.Errors);

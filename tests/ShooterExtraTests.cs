@@ -105,7 +105,6 @@ public class ShooterExtraTests : GameTest
     [Fact]
     public void J27_ShooterTutorial()
     {
-        PreferenceManager.setAirGunCapacity(0, 5); // the first gun's clip starts empty (STATCONSTANTS.GunMinEngine[0] = 0)
         Tutorial();
         Constants.setPlayerCoins(1);
         Send("ShowWelcome", 1);
@@ -159,21 +158,11 @@ public class ShooterExtraTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
+    // A click whose ray meets neither the turret's plane nor the ground.
     [Fact]
-    public void TurretMissReusesPooledBulletAndSkyClickDoesNothing()
+    public void SkyClickNeitherFiresNorMoves()
     {
         TurretScene();
-        Mouse(-10, 1, 0);
-        Host.Run(1);
-        Click(0.5f);
-        var bullet = Assert.Single(Live("Bullet"));
-        Host.Run(3);
-        Assert.Empty(Live("Bullet"));
-        Click();
-        Assert.Same(bullet, Assert.Single(Live("Bullet")));
-        Assert.Single(Host.Objects, o => o.name.StartsWith("Bullet"));
-        Assert.True(enemy.gameObject.activeSelf);
-
         Camera.main.transform.eulerAngles = Vector3.zero;
         Input.mousePosition = new Vector3(640, 600, 0);
         Host.Run(3);

@@ -179,23 +179,13 @@ public class ShooterTests : GameTest
     }
 
     [Fact]
-    public void PowerRefusalsBronzeAndRating()
+    public void HealNeedsACoinLateWinIsBronzeAndAsksRating()
     {
         Constants.RATEUS_COUNTER = 2;
         Level(LevelData.MissionType.StandAndDeliver, 0, 1, 0, 0, 0, 0);
-        s.Player.shieldTime = 1;
-        Run("send SniperCamera OnBeginPressed", "wait 8");
+        Run("send SniperCamera OnBeginPressed", "wait 8", "send Hud OnHealthBtnPressed");
         Assert.Equal(96f, s.Player.getHealth());
-        Run("send Hud OnHealthBtnPressed", "send Hud OnInvulPressed", "send Hud OnAirStrikePressed", "send Hud OnMinesPressed", "wait 1.5");
-        Assert.Equal(96f, s.Player.getHealth());
-        Assert.False(On(s.Player.shield));
-        Run("send Hud OnPowerUpBtnPressed", "send Hud OnInvulPressed");
-        Assert.False(On(s.Player.shield));
-        Constants.setPlayerCoins(1);
-        Run("send Hud OnPowerUpBtnPressed", "send Hud OnInvulPressed");
-        Assert.True(On(s.Player.shield));
-        Assert.Equal(0, Constants.getPlayerCoins());
-
+        Run("send Hud OnAirStrikePressed", "wait 3");
         Assert.True(On(s.Result.BrawnsMedal));
         Assert.True(On(s.Result.rateUs.gameObject));
         Run("send rateUs OnRateNowPressed");

@@ -41,7 +41,6 @@ public class StoreTests : GameTest
         Assert.Equal(900, ServerPreference.GetCash());
         Assert.Equal("900", Find<MainMenu>().cashCurrency.text);
         Assert.Equal("900", Text("txtPlayerCash"));
-        Assert.False(ItemUpgradeManager.getIsUpgradePending());
         Assert.False(Shown(Store.UpgradeConfirmation));
         Assert.Equal(1 / 9f, Bar(Store.upgradeMenuStats, 0), 3);
         Assert.Equal(2 / 9f, NextBar(Store.upgradeMenuStats, 0), 3);

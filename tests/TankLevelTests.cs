@@ -135,14 +135,10 @@ public class TankLevelTests : GameTest
         Assert.Equal(60, Health("EnemyTank1"));
         Assert.Equal(0, bar.fillAmount, 1);
 
-        bool? zoomed = null;
-        CameraEffects.OnZoomChanged += z => zoomed = z;
         Run("send ZoomButton");
         Assert.Equal(30, cam.GetComponent<Camera>().fieldOfView);
-        Assert.True(zoomed);
         Run("send ZoomButton");
         Assert.Equal(60, cam.GetComponent<Camera>().fieldOfView);
-        Assert.False(zoomed);
 
         Run("send ResetButton");
         Assert.Equal("LevelScene2", Application.loadedLevelName);

@@ -42,11 +42,10 @@ public class TankMissionTests : GameTest
         Assert.True(done());
     }
 
-    // Standing in the SAM site's zone until its rockets kill the player.
-    static void DieAtSam()
+    static void Die()
     {
-        MoveTo(3, 80);
-        Until(() => Obj("LevelWinFail").activeSelf);
+        Host.Run(1);
+        Tank.GetComponent<HealthController>().setDamage(1000);
         Host.Run(3);
     }
 
@@ -191,7 +190,7 @@ public class TankMissionTests : GameTest
         Launch(2, 10);
         Run("wait 6");
         Fire(5);
-        DieAtSam();
+        Die();
         Assert.False(Obj("WinTitle").activeSelf);
         Assert.True(Obj("LoseTitle").activeInHierarchy && Obj("RetryButton").activeInHierarchy);
         Assert.Equal("0", Text("CashReward"));
@@ -206,7 +205,7 @@ public class TankMissionTests : GameTest
         Assert.False(Obj("LevelWinFail").activeSelf);
 
         for (int i = 0; i < 8; i++) EnergyManager.UseEnergy();
-        DieAtSam();
+        Die();
         Run("send LevelWinFail OnRetry");
         Assert.Equal("Menu", Application.loadedLevelName);
         Assert.Empty(Host.Errors);

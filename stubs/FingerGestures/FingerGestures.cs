@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static class FingerGestures
 {
-    public enum SwipeDirection { None, Right, Left, Up, Down }
+    public enum SwipeDirection { None }
 
     internal static readonly List<DragRecognizer> dragRecognizers = new List<DragRecognizer>();
 

@@ -17,10 +17,8 @@ public class LTDescr
     internal float time, passed, delay;
     internal int loops;                 // legs left: 1 plays once, -1 forever
     internal LeanTweenType ease;
-    internal Action onComplete;
-    internal Action<object> onCompleteObj;
-    internal Action<float> onUpdate;
-    internal Action<float, object> onUpdateObj;
+    internal Action<object> onComplete;
+    internal Action<float, object> onUpdate;
     internal object onUpdateParam;
 
     public LTDescr setEase(LeanTweenType easeType) { ease = easeType; return this; }
@@ -29,8 +27,8 @@ public class LTDescr
     public LTDescr setLoopCount(int count) { loops = count; return this; }
     public LTDescr setDelay(float seconds) { delay = seconds; return this; }
     public LTDescr setUseEstimatedTime(bool useEstimatedTime) { unscaled = useEstimatedTime; return this; }
-    public LTDescr setOnComplete(Action callback) { onComplete = callback; return this; }
-    public LTDescr setOnComplete(Action<object> callback) { onCompleteObj = callback; return this; }
+    public LTDescr setOnComplete(Action callback) { return setOnComplete(o => callback()); }
+    public LTDescr setOnComplete(Action<object> callback) { onComplete = callback; return this; }
     public LTDescr setOnUpdateParam(object param) { onUpdateParam = param; return this; }
 
     Vector3 Get()
@@ -49,8 +47,7 @@ public class LTDescr
     {
         if (kind == Kind.Value)
         {
-            onUpdate?.Invoke(v.x);
-            onUpdateObj?.Invoke(v.x, onUpdateParam);
+            onUpdate(v.x, onUpdateParam);
             return;
         }
         if (axis >= 0)
@@ -119,8 +116,7 @@ public static class LeanTween
             if (d.go == null) { Stop(d); continue; }
             if (!d.Advance(d.unscaled ? dt : dt * Time.timeScale)) continue;
             Stop(d);
-            d.onComplete?.Invoke();
-            d.onCompleteObj?.Invoke(null);
+            d.onComplete?.Invoke(null);
         }
     }
 
@@ -144,17 +140,14 @@ public static class LeanTween
 
     public static LTDescr value(GameObject go, Action<float> callOnUpdate, float from, float to, float time)
     {
-        var d = Add(go, LTDescr.Kind.Value, new Vector3(to, 0, 0), time);
-        d.from = new Vector3(from, 0, 0);
-        d.onUpdate = callOnUpdate;
-        return d;
+        return value(go, (v, param) => callOnUpdate(v), from, to, time);
     }
 
     public static LTDescr value(GameObject go, Action<float, object> callOnUpdate, float from, float to, float time)
     {
         var d = Add(go, LTDescr.Kind.Value, new Vector3(to, 0, 0), time);
         d.from = new Vector3(from, 0, 0);
-        d.onUpdateObj = callOnUpdate;
+        d.onUpdate = callOnUpdate;
         return d;
     }
 

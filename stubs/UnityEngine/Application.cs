@@ -4,12 +4,12 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { WindowsPlayer = 2, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { LinuxPlayer, Android }
 
     public static class Application
     {
         public static string loadedLevelName { get; internal set; } = "";
-        public static RuntimePlatform platform => OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : RuntimePlatform.LinuxPlayer;
+        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
         public static void LoadLevel(string name) => Host.pendingScene = name;
         public static void LoadLevel(int index) => Host.pendingScene = Host.Scenes[index];
         public static void Quit() => Debug.Log("Application.Quit");
@@ -26,16 +26,13 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => prefs[key] = value;
         public static void SetFloat(string key, float value) => prefs[key] = value;
         public static void SetString(string key, string value) => prefs[key] = value;
-        public static bool HasKey(string key) => prefs.ContainsKey(key);
-        public static void DeleteKey(string key) => prefs.Remove(key);
         public static void DeleteAll() => prefs.Clear();
-        public static void Save() { }
     }
 
     public static class Screen
     {
-        public static int width { get; set; } = 1280;
-        public static int height { get; set; } = 720;
+        public static int width => 1280;
+        public static int height => 720;
     }
 
     public static class Debug
@@ -48,6 +45,6 @@ namespace UnityEngine
             Host.Errors.Add(e);
             Console.WriteLine("Exception: " + e);
         }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default, float duration = 0f) { }
+        public static void DrawLine(Vector3 start, Vector3 end) { }
     }
 }

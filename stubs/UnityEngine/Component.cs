@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine: Component, Behaviour, MonoBehaviour, coroutines and yield instructions
-using System;
 using System.Collections;
 using System.Linq;
 
@@ -8,28 +7,24 @@ namespace UnityEngine
     public class Component : Object
     {
         internal GameObject go;
-        internal Component src;
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public override string name { get => go?.name; set => go.name = value; }
-        public string tag { get => go.tag; set => go.tag = value; }
+        public string tag => go.tag;
         public bool CompareTag(string t) => go.tag == t;
 
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
-        public T[] GetComponents<T>() => go.GetComponents<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => go.GetComponentsInChildren<T>(includeInactive);
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
         public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);
 
-        public Collider collider => go.collider;
-        public Renderer renderer => go.renderer;
-        public Rigidbody rigidbody => go.rigidbody;
-        public AudioSource audio => go.audio;
-        public Camera camera => go.camera;
-        public Animation animation => go.animation;
+        public Collider collider => GetComponent<Collider>();
+        public Renderer renderer => GetComponent<Renderer>();
+        public Rigidbody rigidbody => GetComponent<Rigidbody>();
+        public AudioSource audio => GetComponent<AudioSource>();
+        public Camera camera => GetComponent<Camera>();
     }
 
     public class Behaviour : Component
@@ -64,13 +59,13 @@ namespace UnityEngine
             Host.invokes.Add(new Host.Invocation { target = this, method = methodName, at = Time.time + time, frame = Time.frameCount });
 
         public Coroutine StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
-        public Coroutine StartCoroutine(string methodName, object value = null) => StartCoroutine((IEnumerator)Host.Invoke(this, methodName, value, value != null), methodName);
+        public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Host.Invoke(this, methodName, null, false), methodName);
         Coroutine StartCoroutine(IEnumerator routine, string methodName)
         {
             if (routine == null) return null;
             if (go == null || !go.activeInHierarchy)
             {
-                Debug.LogWarning("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogWarning("StartCoroutine on inactive object " + name);
                 return null;
             }
             var c = new Coroutine { owner = this, routine = routine, method = methodName };
@@ -80,7 +75,6 @@ namespace UnityEngine
         }
         public void StopCoroutine(string methodName) { foreach (var c in Host.routines.Where(c => c.owner == (object)this && c.method == methodName)) c.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in Host.routines.Where(c => c.owner == (object)this && c.routine == routine)) c.done = true; }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
         public void StopAllCoroutines() { foreach (var c in Host.routines.Where(c => c.owner == (object)this)) c.done = true; }
     }
 

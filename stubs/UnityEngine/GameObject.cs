@@ -10,17 +10,14 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool activeSelf_ = true, keep, prefab;
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public Transform transform { get; }
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] types)
+        public GameObject(string name)
         {
             this.name = name;
             transform = new Transform();
             Attach(transform);
             Host.objects.Add(this);
-            foreach (var t in types) AddComponent(t);
         }
 
         internal void Attach(Component c)
@@ -56,7 +53,7 @@ namespace UnityEngine
         public T[] GetComponents<T>() => components.Where(c => c is T && !c.destroyed).Cast<T>().ToArray();
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Tree(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-        internal IEnumerable<GameObject> Tree(bool includeInactive = true)
+        IEnumerable<GameObject> Tree(bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) yield break;
             yield return this;
@@ -70,9 +67,8 @@ namespace UnityEngine
             foreach (var c in components.ToArray())
                 if (c is MonoBehaviour b && !b.destroyed) found |= Host.Send(b, methodName, value, value != null);
             if (!found && options == SendMessageOptions.RequireReceiver)
-                Debug.LogError("SendMessage " + methodName + " has no receiver on " + name + "!");
+                Debug.LogError("No receiver for SendMessage " + methodName + " on " + name);
         }
-        public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         public static GameObject Find(string name)
         {
@@ -90,9 +86,7 @@ namespace UnityEngine
 
         public Collider collider => GetComponent<Collider>();
         public Renderer renderer => GetComponent<Renderer>();
-        public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public AudioSource audio => GetComponent<AudioSource>();
-        public Camera camera => GetComponent<Camera>();
         public Animation animation => GetComponent<Animation>();
     }
 }

@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> routines = new List<Coroutine>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
-        internal static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
+        internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static string pendingScene;
         internal static int deferring;
         const float Epsilon = 1e-4f; // float sums of frame times
@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static GameObject Prefab(GameObject go)
         {
-            if (go.transform.parent != null) go.transform.SetParent(null, true);
+            go.transform.SetParent(null, true);
             go.prefab = true;
             RefreshTree(go);
             return go;
@@ -56,10 +56,8 @@ namespace UnityEngine
         public static void Step(float dt = 0.02f)
         {
             Time.frameCount++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.time += Time.deltaTime;
-            Time.realtimeSinceStartup += dt;
             foreach (var b in behaviours.ToArray())
                 if (b.onEnabled && !b.started && !b.destroyed) { b.started = true; Call(b, "Start"); }
             if (Time.timeScale > 0)
@@ -70,19 +68,13 @@ namespace UnityEngine
             }
             ForEach("Update");
             foreach (var i in invokes.ToArray())
-            {
-                if (i.frame >= Time.frameCount || i.at > Time.time + Epsilon || !invokes.Contains(i)) continue;
-                if (i.target.destroyed) { invokes.Remove(i); continue; }
-                invokes.Remove(i);
-                Invoke(i.target, i.method, null, false);
-            }
-            ResumeAll(c => c.frame < Time.frameCount && (c.wait == null || c.wait is WaitForSeconds && c.until <= Time.time + Epsilon
+                if (i.frame < Time.frameCount && i.at <= Time.time + Epsilon && invokes.Remove(i)) Invoke(i.target, i.method, null, false);
+            ResumeAll(c => c.frame < Time.frameCount && (c.wait is WaitForSeconds && c.until <= Time.time + Epsilon
                 || c.wait is WWW w && w.Finish() || c.wait is Coroutine n && n.done || !(c.wait is YieldInstruction || c.wait is WWW)));
             ForEach("LateUpdate");
             OnFrame?.Invoke(dt);
             ResumeAll(c => c.wait is WaitForEndOfFrame);
-            foreach (var d in destroyQueue.ToArray())
-                if (d.at <= Time.time + Epsilon) { destroyQueue.Remove(d); DestroyNow(d.obj); }
+            foreach (var d in destroyQueue.ToArray()) { destroyQueue.Remove(d); DestroyNow(d); }
             Input.EndFrame();
             if (pendingScene != null) LoadScene(pendingScene);
         }
@@ -140,7 +132,6 @@ namespace UnityEngine
                 c.go.components.Remove(c);
                 c.destroyed = true;
             }
-            else if (!(obj is Component)) obj.destroyed = true;
         }
 
         // Runs the coroutine to its next yield and records what it waits for.

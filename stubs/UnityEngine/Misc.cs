@@ -6,24 +6,16 @@ namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, object> values = new Dictionary<string, object>();
-        T Get<T>(string name) => values.TryGetValue(name, out var v) && v is T t ? t : default;
+        readonly Dictionary<string, bool> values = new Dictionary<string, bool>();
         public void SetBool(string name, bool value) => values[name] = value;
-        public bool GetBool(string name) => Get<bool>(name);
-        public void SetFloat(string name, float value) => values[name] = value;
-        public float GetFloat(string name) => Get<float>(name);
-        public void SetInteger(string name, int value) => values[name] = value;
-        public int GetInteger(string name) => Get<int>(name);
+        public bool GetBool(string name) => values.TryGetValue(name, out var v) && v;
         public void SetTrigger(string name) => values[name] = true; // read back with GetBool
     }
 
-    public class AnimationClip : Object { }
     public class Animation : Behaviour
     {
-        public AnimationClip clip { get; set; }
         public string playing { get; private set; }
-        public bool isPlaying => playing != null;
-        public bool Play() => Play(clip?.name ?? "");
+        public bool Play() => Play("");
         public bool Play(string animation) { playing = animation; return true; }
         public void Stop() => playing = null;
     }

@@ -23,23 +23,16 @@ namespace UnityEngine
         readonly Task task;
         public string text { get; private set; } = "";
         public string error { get; private set; }
-        public bool isDone => task.IsCompleted;
 
+        // A POST of postData with the given headers (the callers' Content-Type among them).
         public WWW(string url, byte[] postData, Hashtable headers)
         {
-            var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
-            if (postData != null)
+            var request = new HttpRequestMessage(HttpMethod.Post, url) { Content = new ByteArrayContent(postData) };
+            foreach (DictionaryEntry h in headers)
             {
-                request.Content = new ByteArrayContent(postData);
-                request.Content.Headers.TryAddWithoutValidation("Content-Type", "application/x-www-form-urlencoded");
+                string key = h.Key.ToString(), value = h.Value?.ToString();
+                if (!request.Headers.TryAddWithoutValidation(key, value)) request.Content.Headers.TryAddWithoutValidation(key, value);
             }
-            if (headers != null)
-                foreach (DictionaryEntry h in headers)
-                {
-                    string key = h.Key.ToString(), value = h.Value?.ToString();
-                    if (request.Content != null && request.Content.Headers.Contains(key)) request.Content.Headers.Remove(key);
-                    if (!request.Headers.TryAddWithoutValidation(key, value)) request.Content?.Headers.TryAddWithoutValidation(key, value);
-                }
             task = Send(request);
         }
 

@@ -10,14 +10,11 @@ namespace UnityEngine
     public class Object
     {
         internal bool destroyed;
-        string objName;
-        static int nextId;
-        int id = ++nextId;
 
-        public virtual string name { get => objName; set => objName = value; }
+        public virtual string name { get; set; }
         public override string ToString() => name + " (" + GetType().Name + ")";
         public override bool Equals(object o) => o is Object other ? ReferenceEquals(this, other) : o == null && destroyed;
-        public override int GetHashCode() => id;
+        public override int GetHashCode() => base.GetHashCode();
 
         public static bool operator ==(Object a, Object b)
         {
@@ -29,14 +26,11 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Clone(original, position, rotation);
-        public static T Instantiate<T>(T original) where T : Object => (T)Clone(original, null, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Clone(original, position, rotation);
 
         static Object Clone(Object original, Vector3? pos, Quaternion? rot)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject src = original is Component c ? c.gameObject : original as GameObject;
-            if (src == null) { var copy = (Object)original.MemberwiseClone(); copy.id = ++nextId; return copy; }
+            if (original == null) throw new ArgumentException("Instantiate: original is null");
+            var src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
             GameObject go;
             Host.deferring++;
@@ -46,7 +40,7 @@ namespace UnityEngine
                 go.name = src.name + "(Clone)";
                 go.transform.position = pos ?? src.transform.position;
                 go.transform.rotation = rot ?? src.transform.rotation;
-                foreach (var o in map.Values) if (o is Component comp && !(o is Transform)) Remap(comp, map);
+                foreach (var p in map) if (p.Key is Component from && !(from is Transform)) Remap(from, (Component)p.Value, map);
             }
             finally { Host.deferring--; }
             Host.RefreshTree(go);
@@ -55,7 +49,7 @@ namespace UnityEngine
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
+            var go = new GameObject(src.name) { tag = src.tag };
             go.activeSelf_ = src.activeSelf;
             map[src] = go;
             Transform st = src.transform, t = go.transform;
@@ -65,7 +59,6 @@ namespace UnityEngine
             {
                 if (comp is Transform) continue;
                 var copy = (Component)Activator.CreateInstance(comp.GetType(), true);
-                copy.src = comp;
                 go.Attach(copy);
                 map[comp] = copy;
             }
@@ -74,9 +67,8 @@ namespace UnityEngine
         }
 
         static readonly Dictionary<Type, FieldInfo[]> fieldCache = new Dictionary<Type, FieldInfo[]>();
-        static void Remap(Component copy, Dictionary<Object, Object> map)
+        static void Remap(Component from, Component copy, Dictionary<Object, Object> map)
         {
-            var from = copy.src; copy.src = null;
             if (from is Behaviour b) ((Behaviour)copy).enabled_ = b.enabled_;
             var type = copy.GetType();
             if (!fieldCache.TryGetValue(type, out var fields))
@@ -113,9 +105,8 @@ namespace UnityEngine
             return v;
         }
 
-        public static void Destroy(Object obj) => Destroy(obj, 0f);
-        public static void Destroy(Object obj, float t) { if (obj != null) Host.destroyQueue.Add((obj, Time.time + t)); }
-        public static void DestroyObject(Object obj, float t = 0f) => Destroy(obj, t);
+        public static void Destroy(Object obj) { if (obj != null) Host.destroyQueue.Add(obj); }
+        public static void DestroyObject(Object obj) => Destroy(obj);
         public static void DontDestroyOnLoad(Object target)
         {
             var go = target is Component c ? c.gameObject : target as GameObject;

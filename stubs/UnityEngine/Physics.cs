@@ -24,20 +24,17 @@ namespace UnityEngine
             var t = transform;
             Vector3 o = t.InverseTransformPoint(ray.origin), d = t.InverseTransformPoint(ray.origin + ray.direction) - o;
             Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
-            float near = float.NegativeInfinity, far = float.PositiveInfinity; int axis = 0; float sign = 0;
+            float near = float.NegativeInfinity, far = float.PositiveInfinity;
             for (int i = 0; i < 3; i++)
             {
                 if (Mathf.Abs(d[i]) < 1e-9f) { if (o[i] < min[i] || o[i] > max[i]) return false; continue; }
                 float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
                 if (t1 > t2) (t1, t2) = (t2, t1);
-                if (t1 > near) { near = t1; axis = i; sign = d[i] > 0 ? -1 : 1; }
+                near = Mathf.Max(near, t1);
                 far = Mathf.Min(far, t2);
             }
-            if (near > far || near < 0) return false;
-            float dist = near;
-            if (dist > maxDistance) return false;
-            var n = Vector3.zero; n[axis] = sign;
-            hit = new RaycastHit { point = ray.GetPoint(dist), distance = dist, normal = t.TransformDirection(n).normalized, collider = this };
+            if (near > far || near < 0 || near > maxDistance) return false;
+            hit = new RaycastHit { point = ray.GetPoint(near), distance = near, collider = this };
             return true;
         }
     }
@@ -46,25 +43,21 @@ namespace UnityEngine
     public class WheelCollider : Collider
     {
         public float motorTorque { get; set; }
-        public float brakeTorque { get; set; }
-        public float steerAngle { get; set; }
         public float rpm { get; set; }
         public bool isGrounded { get; set; } = true;
     }
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
         public bool isKinematic { get; set; }
         public bool freezeRotation { get; set; }
         public void AddForce(Vector3 force) { }
         public float angularDrag { get; set; } = 0.05f;
         Vector3 spin; // radians per second
-        // A torque (inertia 1 per unit of mass) turns a body that is not kinematic in the fixed steps; angularDrag slows it.
+        // A torque (inertia 1) turns a body that is not kinematic in the fixed steps; angularDrag slows it.
         public void AddRelativeTorque(float x, float y, float z)
         {
-            if (!isKinematic) spin += transform.TransformDirection(new Vector3(x, y, z)) * (Time.deltaTime / mass);
+            if (!isKinematic) spin += transform.TransformDirection(new Vector3(x, y, z)) * Time.deltaTime;
         }
         internal void Turn(float dt)
         {
@@ -77,7 +70,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Collider collider { get; set; }
         public Transform transform { get { for (var t = collider?.transform; t != null; t = t.parent) if (t.GetComponent<Rigidbody>() != null) return t; return collider?.transform; } }
@@ -96,16 +88,15 @@ namespace UnityEngine
 
     public static class Physics
     {
-        public const int DefaultRaycastLayers = ~4;
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity) =>
+            Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity)
         {
             hitInfo = default;
             foreach (var c in Colliders())
-                if ((layerMask & 1 << c.gameObject.layer) != 0 && c.Raycast(ray, out var h, maxDistance) && (hitInfo.collider == null || h.distance < hitInfo.distance)) hitInfo = h;
+                if (c.Raycast(ray, out var h, maxDistance) && (hitInfo.collider == null || h.distance < hitInfo.distance)) hitInfo = h;
             return hitInfo.collider != null;
         }
 
@@ -136,8 +127,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < live.Length; j++)
                     if ((live[i].isTrigger || live[j].isTrigger) && live[i].gameObject != live[j].gameObject && Overlap(live[i], corners[i], live[j], corners[j]))
                         now.Add((live[i], live[j]));
-            foreach (var p in now.ToArray()) Tell(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
-            foreach (var p in touching.Where(p => !now.Contains(p)).ToArray()) if (p.Item1.Live && p.Item2.Live) Tell(p, "OnTriggerExit");
+            foreach (var p in now) Tell(p, touching.Contains(p) ? "OnTriggerStay" : "OnTriggerEnter");
+            foreach (var p in touching.Where(p => !now.Contains(p)).ToArray()) Tell(p, "OnTriggerExit");
             touching.Clear();
             touching.UnionWith(now);
         }

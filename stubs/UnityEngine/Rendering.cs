@@ -41,7 +41,6 @@ namespace UnityEngine
         Material shared;
         [System.NonSerialized] bool own;
         public bool enabled { get; set; } = true;
-        public Material sharedMaterial { get => shared; set { shared = value; own = false; } }
         // Like Unity, the first read of material gives this renderer its own copy.
         public Material material
         {
@@ -49,12 +48,10 @@ namespace UnityEngine
             set { shared = value; own = true; }
         }
     }
-    public class MeshRenderer : Renderer { }
 
     public class TextMesh : Component
     {
         public string text { get; set; } = "";
-        public Color color { get; set; } = Color.white;
     }
 
     public class Light : Behaviour { public float intensity { get; set; } = 1f; }

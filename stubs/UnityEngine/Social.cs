@@ -4,18 +4,10 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface ILocalUser
-    {
-        bool authenticated { get; }
-        void Authenticate(Action<bool> callback);
-    }
+    public interface ILocalUser { void Authenticate(Action<bool> callback); }
     public interface IAchievement { }
 
-    class LocalUser : ILocalUser
-    {
-        public bool authenticated { get; private set; }
-        public void Authenticate(Action<bool> callback) { authenticated = true; callback?.Invoke(true); }
-    }
+    class LocalUser : ILocalUser { public void Authenticate(Action<bool> callback) => callback?.Invoke(true); }
 }
 
 namespace UnityEngine
