@@ -8,6 +8,9 @@ public static partial class Scenes
         Sounds();
         Kit.Fill(Kit.Add<Tank3DSoundManager>("SoundManager"));
         Box(Kit.Make("Ground"), new Vector3(1000, 1, 1000), -0.5f);
+        // Walls round the arena, at turret height: an aim ray turned away from the enemies ends on one.
+        foreach (var (x, z) in new[] { (0, 200), (0, -200), (200, 0), (-200, 0) })
+            Box(Kit.Make("Wall").At(x, 0, z), new Vector3(x == 0 ? 400 : 1, 10, z == 0 ? 400 : 1), 5);
         Kit.Make("Main Camera", Kit.Add<SmoothFollow>("CameraRig"), "MainCamera", typeof(Camera), typeof(CameraEffects));
 
         var hudCam = Kit.Make("HUDCamera", null, null, typeof(Camera), typeof(tk2dCamera), typeof(tempEvent)).transform;
@@ -147,7 +150,7 @@ public static partial class Scenes
         tut.Tank1 = Enemy("Tank1", tag, 0, 30).transform;
         tut.Tank2 = Enemy("Tank2", tag, 0, 90).transform;
         tut.Tank3 = Enemy("Tank3", tag, 15, 40).transform;
-        if (!done) { tut.Tank1.gameObject.SetActive(false); tut.Tank3.gameObject.SetActive(false); }
+        if (!done) tut.Tank3.gameObject.SetActive(false);
         for (int i = 0; i < 4; i++)
         {
             var e = Kit.Add<Tank3DEncounter>("TankEncounter" + i, tut);

@@ -75,6 +75,9 @@ public static partial class Scenes
             var episode = Kit.Add<EpisodeButtonScript>("Episode" + e);
             episode.gameObject.AddComponent<BoxCollider>();
             episode.unlockLevel = 1 + (e - 1) * 3;
+            var open = episode.gameObject.AddComponent<NGUIButtonOnClickFire>();
+            open.target = menu.gameObject;
+            open.message = "OnSerialHuntPressed" + e;
             Kit.Fill(episode).lockSprite.SetActive(false);
             var list = Kit.Add<LevelButtonsInitializer>("Missions" + e);
             list.scroll = Kit.Add<tk2dUIScrollableArea>("Scroll" + e);
@@ -87,7 +90,15 @@ public static partial class Scenes
                 b.unlockXP = 5 * m * (m - 1);
                 b.reward = 100 * m;
                 b.message = "Destroy every enemy tank.";
-                foreach (var s in new[] { "SerialCurrent", "SerialNew", "SerialOld" }) Kit.Make(s, b);
+                // The current and played states take the tap for the button, the locked one doesn't; nothing shows the played state.
+                Kit.Make("SerialNew", b);
+                foreach (var state in new[] { "SerialCurrent", "SerialOld" })
+                {
+                    var tap = Kit.Make(state, b, null, typeof(BoxCollider), typeof(NGUIButtonOnClickFire)).GetComponent<NGUIButtonOnClickFire>();
+                    tap.target = b.gameObject;
+                    tap.message = "OnSerialHuntPressed";
+                    tap.gameObject.SetActive(state == "SerialCurrent");
+                }
                 Kit.Fill(b, 1, null, "currentState", "lockedState", "previosState");
             }
         }

@@ -48,6 +48,7 @@ public static class Program
                 var go = Find(a[1]);
                 string message = a.Length > 2 ? a[2] : "OnClick";
                 if (go == null) Console.WriteLine("no object " + a[1]);
+                else if (!Taps(go, message)) Console.WriteLine(a[1] + " takes no tap");
                 else if (a.Length > 3) go.SendMessage(message, Arg(a[3]));
                 else go.SendMessage(message);
                 break;
@@ -88,6 +89,16 @@ public static class Program
     static GameObject Find(string name)
     {
         return Host.Objects.Where(o => o.name == name).OrderBy(o => o.activeInHierarchy ? 0 : 1).FirstOrDefault();
+    }
+
+    // As in the engine, a tap reaches an object only while it is active and, where it has colliders, through an enabled
+    // one; a message that a button forwards (NGUIButtonOnClickFire) is a tap on that button.
+    static bool Taps(GameObject go, string message)
+    {
+        var buttons = Host.Objects.SelectMany(o => o.GetComponents<NGUIButtonOnClickFire>()).Where(b => b.target == go && b.message == message).ToList();
+        if (buttons.Count > 0) return buttons.Any(b => Taps(b.gameObject, "OnClick"));
+        var colliders = go.GetComponents<Collider>();
+        return go.activeInHierarchy && (colliders.Length == 0 || colliders.Any(c => c.enabled));
     }
 
     // The named stick (e.g. TurretStick), else the first one on screen.

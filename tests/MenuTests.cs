@@ -57,6 +57,7 @@ public class MenuTests : GameTest
     [Fact]
     public void J03_Navigation()
     {
+        ServerPreference.AddXP(600);
         Menu();
         Press("MainMenu", "OnPlayButtonPressed");
         Assert.True(Shown(m.Main2) && Shown(m.BackButton));
@@ -122,20 +123,26 @@ public class MenuTests : GameTest
         Assert.False(shut.collider.enabled);
         Assert.Equal("UNLOCK AT LEVEL 4", shut.text.text);
 
+        // Taps on a locked episode or mission do nothing.
         Press("MainMenu", "OnPlayButtonPressed", "OnPlayButtonPressed", "OnSerialHuntPressed2");
-        Run("send 5 OnSerialHuntPressed");
-        Assert.Equal(500, Constants.CashReward);
+        Run("send Episode2", "send 6 OnSerialHuntPressed");
+        Assert.True(Shown(m.LevelsMain) && Constants.CURRENT_EPISODE == 1);
+        Assert.Equal(0, Constants.CashReward);
+
+        Run("send Episode1", "send 3 OnSerialHuntPressed");
+        Assert.Equal(300, Constants.CashReward);
         Assert.Equal("Destroy every enemy tank.", Constants.Level_Message);
-        Assert.Equal(27, Constants.Level_XP);
-        Assert.Equal(27, LMC.calculateKp(LMC.currentLevelData));
+        Assert.Equal(15, Constants.Level_XP);
+        Assert.Equal(15, LMC.calculateKp(LMC.currentLevelData));
         Host.Run(6);
-        Assert.Equal("LevelScene5", Application.loadedLevelName);
+        Assert.Equal("LevelScene3", Application.loadedLevelName);
         Assert.Empty(Host.Errors);
     }
 
     [Fact]
     public void J05_LaunchMission()
     {
+        ServerPreference.AddXP(30);
         Menu();
         Press("MainMenu", "OnPlayButtonPressed", "OnPlayButtonPressed");
         Run("send 3 OnSerialHuntPressed");

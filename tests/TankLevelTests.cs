@@ -161,8 +161,12 @@ public class TankLevelTests : GameTest
         Assert.Equal(new Vector3(enemy.x, enemy.y, 0), Marker);
         Run("wait 0.2");
         Assert.Equal(new Vector3(-200, 0, 0), Marker);
-
         Tank.transform.rotation = Quaternion.identity;
+        Run("wait 0.1");
+        Assert.NotEqual(new Vector3(-200, 0, 0), Marker);
+        Run("stick 1 0", "wait 2", "lift", "wait 0.3"); // the turret turns away; its ray ends on a wall
+        Assert.Equal(new Vector3(-200, 0, 0), Marker);
+
         Tank.transform.position = new Vector3(0, 0, 50);
         Run("wait 3");
         var sam = cam.WorldToScreenPoint(Obj("SAM").transform.position);

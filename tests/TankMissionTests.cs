@@ -107,7 +107,7 @@ public class TankMissionTests : GameTest
         Host.Run(2);
         Assert.Equal("Use Joystick to maneuvre\ntank along the arrow trail", Text("TutorialText"));
         Assert.False(Obj("fireBTN").activeSelf);
-        Assert.False(Obj("Tank1").activeSelf);
+        Assert.True(Obj("Tank1").activeSelf);
         Assert.Equal("0/3", Text("txtEnemyCount"));
         Assert.True(Obj("Arrow0").activeSelf);
 
@@ -143,6 +143,23 @@ public class TankMissionTests : GameTest
         Assert.Equal("3/3", Text("txtEnemyCount"));
         Assert.False(Obj("TutorialText").activeInHierarchy);
         Assert.True(Obj("WinTitle").activeInHierarchy);
+        Assert.Empty(Host.Errors);
+    }
+
+    // Driving on to the first tank before the turret lesson skips the lesson; the tank is there to be shot.
+    [Fact]
+    public void TutorialBypassesTurretLesson()
+    {
+        Level(1);
+        MoveTo(0, 10);
+        Host.Run(3);
+        MoveTo(0, 26);
+        Host.Run(3);
+        Assert.Equal("Aim and hit fire button to\neliminate enemy", Text("TutorialText"));
+        Assert.False(Obj("Left").activeSelf);
+        Fire(5);
+        Host.Run(3);
+        Assert.Equal("Good Job! Continue following\nthe arrow trail", Text("TutorialText"));
         Assert.Empty(Host.Errors);
     }
 
