@@ -202,6 +202,7 @@ public class HudScript : MonoBehaviour {
 	   if(Constants.getPlayerCoins() >= 1 && player. getHealth() < 100f)
 		{
 			Constants.decrementPlayerCoins(1);
+			ServerPreference.AddGold(-1);
 			player.setHealth(100f);
 			UpdateCoin();
 			Methods.playSound(plusBtnSound);
@@ -216,6 +217,7 @@ public class HudScript : MonoBehaviour {
 		{
 			currentPower = 100f;
 			Constants.decrementPlayerCoins(1);
+			ServerPreference.AddGold(-1);
 			updatePowerBar();
 			UpdateCoin();
 			Methods.playSound(plusBtnSound);

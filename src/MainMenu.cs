@@ -1050,7 +1050,6 @@ public class MainMenu : MonoBehaviour
                 {
                     case ServerConstants.ResponceStatusCodes.Success:
                         EnergyManager.FillEnergy();
-                        Constants.decrementPlayerCoins(10);
                         reloadCash();
                         OnEnergyRefillCanceled();
                         Methods.playSound(energyRefillSound);
@@ -1079,7 +1078,6 @@ public class MainMenu : MonoBehaviour
                 {
                     case ServerConstants.ResponceStatusCodes.Success:
                         HealthManager.FillHealth();
-                        Constants.decrementPlayerCoins(10);
                         reloadCash();
                         OnHealthRefillCanceled();
                         break;
@@ -1176,6 +1174,7 @@ public class MainMenu : MonoBehaviour
     {
         SetIgnoreInput(false);
         ServerPreference.AddGold(1);
+        Constants.incrementPlayerCoins(1);
         reloadCash();
         EnergyManager.FillEnergy();
         LevelUp.MoveToPostion(1, false, 0, () =>

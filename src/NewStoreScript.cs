@@ -174,6 +174,7 @@ public class NewStoreScript : MonoBehaviour {
             gunMoveCounter = 0;
             GunPrice.text = STATCONSTANTS.gunCashGoldPrice[gunMoveCounter].ToString(); 
             Constants.incrementPlayerCoins(50);
+            ServerPreference.AddGold(50);
             updateCashCoin();
         }
         MenuScript.workshopTouchHandler.GetComponent<Rigidbody>().isKinematic = false;
@@ -216,6 +217,7 @@ public class NewStoreScript : MonoBehaviour {
             gunMoveCounter = 0;
             GunPrice.text = STATCONSTANTS.gunCashGoldPrice[gunMoveCounter].ToString();
             Constants.incrementPlayerCoins(50);
+            ServerPreference.AddGold(50);
             updateCashCoin();
         }
         MenuScript.workshopTouchHandler.GetComponent<Rigidbody>().isKinematic = false;
@@ -1208,14 +1210,6 @@ public class NewStoreScript : MonoBehaviour {
                             ButtonBuyGun.SetActive(false);
                             ButtonquipGun.SetActive(true);
                             Constants.setIsGunUnLocked(gunMoveCounter + 1, true);
-                            if (GunIsGoldPurchase)
-                            {
-                                Constants.decrementPlayerCoins(STATCONSTANTS.gunCashGoldPrice[gunMoveCounter]);
-                            }
-                            else
-                            {
-                                Constants.decrementPlayerCash(STATCONSTANTS.gunCashGoldPrice[gunMoveCounter]);
-                            }
                             ButtonBuyGun.SetActive(false);
                             ButtonquipGun.SetActive(true);
 

@@ -45,12 +45,14 @@ public class MenuExtraTests : GameTest
         Assert.Equal("is currently full", Text("energyTime"));
         Assert.False(Shown("Energy"));
         Assert.Equal(20, ServerPreference.GetGold());
+        Assert.Equal("20", Text("coinCurrency"));
 
         Run("send MainMenu OnHealthPressed", "wait 1", "send MainMenu OnHealthRefillPressed", "wait 1");
         Assert.Equal(100f, HealthManager.HealthValue);
         Assert.True(Obj("healthBars9").activeSelf);
         Assert.False(Shown("Health"));
         Assert.Equal(10, ServerPreference.GetGold());
+        Assert.Equal("10", Text("coinCurrency"));
         Assert.Empty(Host.Errors);
     }
 
@@ -100,6 +102,7 @@ public class MenuExtraTests : GameTest
         Run("send MainMenu OnLevelUpContinuePressed", "wait 1");
         Assert.False(Shown("LevelUp"));
         Assert.Equal(1, ServerPreference.GetGold());
+        Assert.Equal("1", Text("coinCurrency"));
         Assert.Equal(10f, EnergyManager.EnergyValue);
         Assert.True(Shown("RateUs"));
         Run("send RateUs OnRateLaterPressed", "wait 1");

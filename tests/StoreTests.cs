@@ -52,6 +52,7 @@ public class StoreTests : GameTest
         Assert.Equal(2 / 9f, NextBar(Store.upgradeMenuStats, 1), 3);
         Assert.Equal(9, ServerPreference.GetGold());
         Assert.Equal("9", Find<MainMenu>().coinCurrency.text);
+        Assert.Equal("9", Text("txtPlayerCoins"));
         Assert.Empty(Host.Errors);
     }
 
@@ -101,6 +102,7 @@ public class StoreTests : GameTest
     public void J12_Tanks()
     {
         Wallet(300, 0);
+        Constants.isComingFromTutorial = true; // the store's visit after the tutorial mission gives 50 coins
         Run("send MainMenu OnPlayButtonPressed", "send Store OnRifle", "send Store Rifle2", "wait 1");
         Assert.Equal("250", Text("GunPrice"));
         Assert.True(Store.ButtonBuyGun.activeSelf);
@@ -112,12 +114,13 @@ public class StoreTests : GameTest
         Run("send Store OnBuyGun");
         Assert.True(Store.gunBuySound.isPlaying);
         Assert.True(Constants.getIsGunUnLocked(2));
-        Assert.Equal(50, ServerPreference.GetGold());
+        Assert.Equal(100, ServerPreference.GetGold());
         Assert.False(Store.ButtonBuyGun.activeSelf);
         Assert.True(Store.ButtonquipGun.activeSelf);
 
         Run("send Store OnSelectGun", "wait 1");
         Assert.Equal(2, PreferenceManager.getSelectedGun());
+        Assert.Equal("100", Text("txtPlayerCoins"));
         Assert.Equal(MainMenu.View.START2, Find<MainMenu>().currentView);
         Assert.True(Store.Guns[1].activeSelf);
         Assert.Empty(Host.Errors);

@@ -257,6 +257,7 @@ public class TankLevelTests : GameTest
         Run("send Hud OnPowerUpBtnPressed", "send Hud OnAirStrikePressed");
         Assert.True(strike.activeSelf);
         Assert.Equal("0", Obj("txtCoin").GetComponent<TextMesh>().text);
+        Assert.Equal(0, ServerPreference.GetGold());
         Run("wait 2.1", "send Hud OnMinesPressed", "send Hud OnMinesPressed", "send Hud OnAirStrikePressed", "send Hud OnPowerUpBtnPressed", "send Hud OnAirStrikePressed");
         Assert.False(strike.activeSelf);
         Assert.Empty(Host.Errors);
