@@ -6,7 +6,7 @@ using UnityEngine;
 // Starts the server stand-in and the game, then turns typed commands into clicks, keys, drags and frames.
 public static class Program
 {
-    const string Usage = "commands: send <object> [message=OnClick] [arg] | key <KeyCode> [seconds] | stick <x> <y> [stick] | lift [stick] | drag <dx> <dy> | wait <seconds> | goto <object> <x> <y> <z> | load <scene> (e.g. Shooter3) | show | scene | quit";
+    const string Usage = "commands: send <object> [message=OnClick] [arg] | key <KeyCode> [seconds] | stick <x> <y> [stick] | lift [stick] | drag <dx> <dy> | mouse <x> <y> [click] | wait <seconds> | goto <object> <x> <y> <z> | load <scene> (e.g. Shooter3) | show | scene | quit";
 
     public static void Main()
     {
@@ -60,6 +60,10 @@ public static class Program
             case "stick": Stick(a, 3).Move(new Vector3(Num(a[1]), Num(a[2]), 0)); break;
             case "lift": Stick(a, 1).Lift(); break;
             case "drag": FingerGestures.Drag(new Vector2(Num(a[1]), Num(a[2]))); break;
+            case "mouse": // the pointer at screen point (x, y); a click holds the left button for a frame
+                Input.mousePosition = new Vector3(Num(a[1]), Num(a[2]), 0);
+                if (a.Length > 3) Do(new[] { "key", "Mouse0" });
+                break;
             case "wait": Host.Run(Num(a[1])); break;
             case "goto": Find(a[1]).transform.position = new Vector3(Num(a[2]), Num(a[3]), Num(a[4])); break; // no physics: places what the player would drive there
             case "load": Host.LoadScene(a[1]); break;

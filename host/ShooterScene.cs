@@ -1,7 +1,9 @@
+using System.Linq;
 using UnityEngine;
 
 // The shooter's level, which no menu path loads ("load Shooter<n>", or tests inside Host.Build): the player with the
-// sniper look on its camera, the HUD and its power-ups, the spawner with its two spawn layouts, the result screens.
+// sniper look on its camera, the HUD and its power-ups, the tutorial, a turret and an NPC, the spawner with its two spawn
+// layouts, the result screens.
 public static partial class Scenes
 {
     public class Shooter
@@ -21,6 +23,7 @@ public static partial class Scenes
     {
         LMC.currentLevelData = data;
         Constants.Selected_Level = mission;
+        SwitchScreenScript.Target = "Shooter" + mission;
         // What the game's first start (LoadingScene) leaves for every level.
         if (GameObject.FindGameObjectWithTag("UpsightManager") == null) Object.DontDestroyOnLoad(Kit.Make("UpsightManager", null, "UpsightManager", typeof(UpsightAdmanager)));
         if (AdManager.interstitial == null) AdManager.RequestAdMobInterstitial();
@@ -65,6 +68,32 @@ public static partial class Scenes
         Kit.Fill(s.Hud, 2, null, "store");
         Kit.AddTo(s.Hud.hudCamera.gameObject, typeof(Camera));
         foreach (var o in new[] { s.Hud.pausePanel, s.Hud.promoPanel, s.Hud.promoPanel2, s.Hud.headShot, s.Hud.wingShot, s.Hud.distaceShot, s.Hud.zoomScope, s.Hud.TutorialPanel }) o.SetActive(false);
+        // A player who hasn't finished the tutorial finds it on the tutorial panel, which starts active so the tutorial's
+        // Awake hides it until MouseLook.OnBeginPressed shows it. Its dialogs and arrows start hidden and show their names;
+        // the power-up buttons it watches are the HUD's, with colliders.
+        if (!PreferenceManager.getGameTutorialShowin())
+        {
+            s.Hud.TutorialPanel.SetActive(true);
+            var tut = s.Hud.TutorialPanel.AddComponent<TutorialScript>();
+            tut.player = s.Player;
+            tut.hud = s.Hud;
+            Kit.Fill(tut, 2);
+            foreach (var f in typeof(TutorialScript).GetFields().Where(f => f.FieldType == typeof(GameObject)))
+            {
+                var o = (GameObject)f.GetValue(tut);
+                if (f.Name.StartsWith("btn")) Kit.AddTo(o, typeof(BoxCollider)).transform.parent = s.Hud.transform;
+                else ((TextMesh)Kit.AddTo(o.Off(), typeof(TextMesh))).text = f.Name;
+            }
+        }
+
+        // Beside the player, on ground whose top is at 0: a turret that turns to the mouse point and fires the sniper's
+        // pooled bullets on a click, and an NPC sent to the clicked point.
+        Kit.Make("Ground", null, null, typeof(BoxCollider)).At(100, -0.5f, -50).transform.localScale = new Vector3(400, 1, 400);
+        var turret = Kit.Add<Turret>("Turret", s.Player);
+        turret.gameObject.At(2, 0.5f, 0);
+        turret.gun = Kit.Make("Barrel", turret).At(0, 0, 1).transform;
+        turret.bulletPrefab = look.bulletPrefab;
+        Kit.Make("NPC", s.Player, null, typeof(MyNPCScript), typeof(NavMeshAgent)).At(-2, 0, 0);
 
         s.Switcher.player = s.Player;
         s.Switcher.hud = s.Hud;

@@ -14,7 +14,7 @@ public class EnemyScript : MonoBehaviour
 	[HideInInspector]
 	public bool isSoldier;
 
-	LMC.ENEMY_UNIT unit;
+	public LMC.ENEMY_UNIT unit;
 	float health;
 	float damage;
 	float fireTimer;

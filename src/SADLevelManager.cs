@@ -41,9 +41,15 @@ public class SADLevelManager
 	}
 
 	// Units keep crossing the map (escaped ones are replaced) until enough are killed; 404 after.
+	// Only kinds with units left to beat are drawn: the level's count less those killed and those on their way.
 	public int generatePABEnemyId()
 	{
-		return LMC.g_enemyUnitsRemaining > 0 ? pick(levelData.enemyCount) : 404;
+		int[] killed = { Constants.kill_count_soldier, Constants.kill_count_commando, Constants.kill_count_humv, Constants.kill_count_copter, Constants.kill_count_tank };
+		for (int i = 0; i < remaining.Length; i++)
+			remaining[i] = levelData.enemyCount[i] - killed[i];
+		foreach (EnemyScript enemy in Object.FindObjectsOfType(typeof(EnemyScript)))
+			remaining[(int)enemy.unit]--;
+		return LMC.g_enemyUnitsRemaining > 0 ? pick(remaining) : 404;
 	}
 
 	public EnemyData getEnemyData(int unit)

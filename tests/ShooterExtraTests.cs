@@ -6,43 +6,23 @@ public class ShooterExtraTests : GameTest
 {
     Turret turret;
     NavMeshAgent agent;
-    EnemyScript enemy;
 
-    // A camera 20 up looking down, a turret and an NPC 1 up on a ground whose top is at 0, an enemy 10 to the turret's right (holding fire).
+    // A shooter level with one soldier, spawned at (0, 0, 20) ahead of the player at the origin (the sniper camera 1.5 up,
+    // looking along z); the turret 0.5 up, 2 to the player's right; the NPC on the ground whose top is at 0.
     void TurretScene()
     {
-        Host.Build(() =>
-        {
-            Kit.Make("Main Camera", null, "MainCamera", typeof(Camera)).At(0, 20, 0).transform.eulerAngles = new Vector3(90, 0, 0);
-            Kit.Make("Ground", null, null, typeof(BoxCollider)).At(0, -0.5f, 0).transform.localScale = new Vector3(100, 1, 100);
-            turret = Kit.Add<Turret>("Turret");
-            turret.gameObject.At(0, 1, 0);
-            turret.gun = Kit.Make("gun", turret).At(0, 0, 1).transform;
-            turret.bulletPrefab = Kit.Add<Bullet>("Bullet");
-            turret.bulletPrefab.explosionPrefab = Host.Prefab(Kit.Make("Explosion"));
-            Host.Prefab(turret.bulletPrefab.gameObject);
-            agent = Kit.Make("NPC", null, null, typeof(MyNPCScript), typeof(NavMeshAgent)).At(0, 1, -5).GetComponent<NavMeshAgent>();
-            Kit.Add<PlayerScript>("Player").gameObject.At(0, 1, -30);
-            enemy = Kit.Make("Enemy", null, "enemy", typeof(BoxCollider), typeof(EnemySoldierScript)).At(10, 1, 0).GetComponent<EnemyScript>();
-            enemy.transform.localScale = new Vector3(2, 2, 2);
-            enemy.fireInterval = 100;
-        });
-        ((EnemySoldierScript)enemy).onSoldierSpawnSAD(new SADLevelManager.EnemyData { unit = LMC.ENEMY_UNIT.Soldier, health = 10, damage = 1 });
+        var d = new LevelData { enemyCount = new[] { 1, 0, 0, 0, 0 }, levelTime = 1, startDelay = 1 };
+        Host.Build(() => Scenes.BuildShooter(d));
         Host.Step();
+        turret = Find<Turret>();
+        agent = Find<NavMeshAgent>();
     }
 
-    // Screen point over the world point (x, y, z) seen by the camera above.
-    static void Mouse(float x, float y, float z)
+    // The typed pointer over the world point (x, y, z) as the camera sees it, with a click when asked.
+    static void Mouse(float x, float y, float z, string click = "")
     {
-        Input.mousePosition = Camera.main.WorldToScreenPoint(new Vector3(x, y, z));
-    }
-
-    static void Click(float seconds = 0.04f)
-    {
-        Input.SetMouseButton(0, true);
-        Host.Step();
-        Input.SetMouseButton(0, false);
-        Host.Run(seconds);
+        var p = Camera.main.WorldToScreenPoint(new Vector3(x, y, z));
+        Run(System.FormattableString.Invariant($"mouse {p.x} {p.y} {click}"));
     }
 
     static GameObject[] Live(string name) => Host.Objects.Where(o => o.name.StartsWith(name) && o.activeInHierarchy).ToArray();
@@ -51,43 +31,34 @@ public class ShooterExtraTests : GameTest
     public void J28_TurretAndNPC()
     {
         TurretScene();
-        Mouse(10, 1, 0);
-        Host.Run(1);
-        Assert.Equal(90, turret.transform.eulerAngles.y, 1);
-        Click(0.5f);
-        Assert.False(enemy.gameObject.activeSelf);
-        Assert.Equal(1, Constants.kill_count_soldier);
+        Run("send SniperCamera OnBeginPressed", "wait 1.1");
+        var soldier = GameObject.FindGameObjectWithTag("enemy");
+        Mouse(0, 0.5f, 20);
+        Run("wait 1");
+        Assert.Equal(354.3f, turret.transform.eulerAngles.y, 1);
+        Mouse(0, 0.5f, 20, "click");
+        Run("wait 0.5");
+        Assert.False(soldier.activeSelf);
+        Assert.Equal("1/1", Find<HudScript>().txtEnemyCount.text);
         var boom = Assert.Single(Live("Explosion"));
-        Assert.InRange(boom.transform.position.x, 8.5f, 9.5f);
+        Assert.InRange(boom.transform.position.z, 19, 20);
         Assert.Empty(Live("Bullet"));
 
-        Mouse(3, 0, 4);
-        Click();
-        Assert.True(Vector3.Distance(new Vector3(3, 0, 4), agent.destination) < 0.01f);
+        Mouse(3, 0, 10, "click");
+        Assert.True(Vector3.Distance(new Vector3(3, 0, 10), agent.destination) < 0.01f);
         Assert.Empty(Host.Errors);
     }
 
     Scenes.Shooter s;
     TutorialScript t;
 
-    // The shooter level with the tutorial on the HUD's tutorial panel, its dialogs hidden; the panel starts active
-    // so the tutorial's Awake hides it, and it is shown as MouseLook.OnBeginPressed shows it to a new player.
+    // The shooter level, its tutorial shown as MouseLook.OnBeginPressed shows it to a new player.
     void Tutorial()
     {
-        Host.Build(() =>
-        {
-            s = Scenes.BuildShooter(LevelDataLoader.Instance.getLevelData(1, 0));
-            s.Hud.TutorialPanel.SetActive(true);
-            t = (TutorialScript)Kit.AddTo(s.Hud.TutorialPanel, typeof(TutorialScript));
-            t.player = s.Player;
-            t.hud = s.Hud;
-            Kit.Fill(t, 2);
-            foreach (var f in typeof(TutorialScript).GetFields().Where(f => f.FieldType == typeof(GameObject)))
-                if (f.Name.StartsWith("btn")) Kit.AddTo((GameObject)f.GetValue(t), typeof(BoxCollider));
-                else ((GameObject)f.GetValue(t)).SetActive(false);
-        });
+        Host.Build(() => s = Scenes.BuildShooter(LevelDataLoader.Instance.getLevelData(1, 0)));
         Host.Step();
         s.Hud.TutorialPanel.SetActive(true);
+        t = s.Hud.TutorialPanel.GetComponent<TutorialScript>();
     }
 
     void Send(string message, float seconds = 0.1f)
@@ -113,7 +84,7 @@ public class ShooterExtraTests : GameTest
         Assert.True(t.moveDialog.activeSelf && Paused);
         Send("OnTouchContinuePressed", 5);
         Assert.True(t.navigationDialogue.activeSelf && !Paused);
-        Click(1.6f);
+        Run("mouse 640 360 click", "wait 1.6");
         Assert.False(t.navigationDialogue.activeSelf);
         Assert.True(t.ZoomDialogue.activeSelf);
         Wait(3);
@@ -155,6 +126,9 @@ public class ShooterExtraTests : GameTest
         Send("onTutorialContinuePressed");
         Assert.False(s.Hud.TutorialPanel.activeSelf || Paused);
         Assert.True(t.btnInVul.collider.enabled && t.btnPowerUp.collider.enabled);
+        Run("load Shooter1", "send SniperCamera OnBeginPressed", "send TutorialPanel ShowWelcome");
+        Assert.False(Paused);
+        Assert.Null(Find<TutorialScript>());
         Assert.Empty(Host.Errors);
     }
 
@@ -163,12 +137,10 @@ public class ShooterExtraTests : GameTest
     public void SkyClickNeitherFiresNorMoves()
     {
         TurretScene();
-        Camera.main.transform.eulerAngles = Vector3.zero;
-        Input.mousePosition = new Vector3(640, 600, 0);
-        Host.Run(3);
+        Run("mouse 640 600", "wait 3");
         float yaw = turret.transform.eulerAngles.y;
         var to = agent.destination;
-        Click(1);
+        Run("mouse 640 600 click", "wait 1");
         Assert.Equal(yaw, turret.transform.eulerAngles.y);
         Assert.Equal(to, agent.destination);
         Assert.Empty(Live("Bullet"));

@@ -101,9 +101,11 @@ public class ShooterTests : GameTest
     [Fact]
     public void EscapesKillThePlayer()
     {
-        Level(LevelData.MissionType.PointAtoB, 1, 3, 0, 0, 0, 0);
+        Level(LevelData.MissionType.PointAtoB, 1, 1, 2, 0, 0, 0);
         Assert.Equal(new Vector3(100, 0, -100), s.Player.transform.position);
-        Run("send SniperCamera OnBeginPressed", "wait 6.1");
+        Run("send SniperCamera OnBeginPressed", "wait 5");
+        Assert.Equal(new[] { 1, 2 }, new[] { "EnemySoldierScript", "EnemyCommandoScript" }.Select(k => Host.Objects.Count(o => o.name == k + "(Clone)" && o.activeSelf)));
+        Run("wait 1.1");
         Assert.Equal("Escaped(1/2)", s.Hud.txtEscapeCount.text);
         Assert.False(s.Player.isPlayerDead());
         Run("wait 1");
@@ -112,7 +114,7 @@ public class ShooterTests : GameTest
         Assert.True(On(s.Result.FailText));
         Assert.True(On(s.Result.btnRetry));
         Run("send LevelCompleteFail OnRetry");
-        Assert.Equal("Menu", Application.loadedLevelName);
+        Assert.Equal("Shooter5", Application.loadedLevelName);
         Assert.Equal(1f, Time.timeScale);
         Assert.Empty(Host.Errors);
     }
