@@ -57,6 +57,9 @@ public static partial class Scenes
         Kit.Fill(look, 24).gameObject.At(0, 1.5f, 0);
         Kit.AddTo(look.killshotShell, typeof(Renderer));
         look.killShotBullet.SetActive(false);
+        // The begin screen's button starts the level; for a new player it then starts the tutorial (below).
+        var begin = Kit.Make("Begin", look.beginScreen, null, typeof(BoxCollider));
+        Kit.Set(begin.AddComponent<NGUIButtonOnClickFire>(), "target", look.gameObject, "message", "OnBeginPressed");
 
         s.Hud.player = s.Player;
         s.Hud.levelFailComplete = s.Result.gameObject;
@@ -77,6 +80,7 @@ public static partial class Scenes
             var tut = s.Hud.TutorialPanel.AddComponent<TutorialScript>();
             tut.player = s.Player;
             tut.hud = s.Hud;
+            Kit.Set(begin.AddComponent<NGUIButtonOnClickFire>(), "target", s.Hud.TutorialPanel, "message", "ShowWelcome");
             Kit.Fill(tut, 2);
             foreach (var f in typeof(TutorialScript).GetFields().Where(f => f.FieldType == typeof(GameObject)))
             {

@@ -78,8 +78,8 @@ public class ShooterExtraTests : GameTest
     {
         Tutorial();
         Constants.setPlayerCoins(1);
-        Send("ShowWelcome", 1);
-        Assert.True(Paused);
+        Run("send Begin", "wait 1");
+        Assert.True(Paused && Constants.BeginPressed && !s.Look.beginScreen.activeSelf);
         Send("OnWelcomeContinuePressed", 2.1f);
         Assert.True(t.moveDialog.activeSelf && Paused);
         Send("OnTouchContinuePressed", 5);
@@ -126,7 +126,7 @@ public class ShooterExtraTests : GameTest
         Send("onTutorialContinuePressed");
         Assert.False(s.Hud.TutorialPanel.activeSelf || Paused);
         Assert.True(t.btnInVul.collider.enabled && t.btnPowerUp.collider.enabled);
-        Run("load Shooter1", "send SniperCamera OnBeginPressed", "send TutorialPanel ShowWelcome");
+        Run("load Shooter1", "send Begin");
         Assert.False(Paused);
         Assert.Null(Find<TutorialScript>());
         Assert.Empty(Host.Errors);
