@@ -81,6 +81,8 @@ public class AdManager
 		// No request is made once ads are removed, so interstitial keeps whatever it held before.
 		if (!PreferenceManager.AdsRemoved)
 		{
+			if (interstitial != null)
+				interstitial.Destroy();
 			interstitial = new InterstitialAd (AdManager.AdMob_AllInterstitial);
 			AdRequest request = new AdRequest.Builder().Build();
 			interstitial.LoadAd(request);

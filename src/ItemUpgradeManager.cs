@@ -58,11 +58,11 @@ public class ItemUpgradeManager {
 				upgradeItemsStatusCallback(ServerConstants.ResponceStatusCodes.StoreNotEnoughGold,"NOT ENOUGH GOLD");
 				return ;
 			}
-			ServerPreference.AddGold(-pGoldDelta);
 			if(ServerPreference.GetCash()-pCashDelta < 0){
 				upgradeItemsStatusCallback(ServerConstants.ResponceStatusCodes.StoreNotEnoughCash,"NOT ENOUGH CASH");
 				return ;
 			}
+			ServerPreference.AddGold(-pGoldDelta);
 			ServerPreference.AddCash(-pCashDelta);
 			
 			setIsUpgradePending(0);

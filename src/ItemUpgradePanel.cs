@@ -48,6 +48,10 @@ public class ItemUpgradePanel : MonoBehaviour
                     onComplete();
                     break;
 
+                case ServerConstants.ResponceStatusCodes.NoResponce:
+                    RetryScreen.ShowErrorScreen(msg, Retry);
+                    break;
+
             }
 
             int gun = PreferenceManager.getSelectedGun() - 1;

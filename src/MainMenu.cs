@@ -297,7 +297,12 @@ public class MainMenu : MonoBehaviour
                 default:
                     ServerCallHandler.PrintMessageInLog("Network error: " + message);
                     leaderboardStatus = -1;
-                    
+                    if (isShowingConnectingForLeaderboard)
+                    {
+                        isShowingConnectingForLeaderboard = false;
+                        HideConnectingScreen();
+                        Leaderboard.GetComponent<LeaderboardViewHandler>().OnMonthlyPressed();
+                    }
                     break;
             }
         });
@@ -1099,11 +1104,13 @@ public class MainMenu : MonoBehaviour
 
     void OnEnergyRefillCanceled()
     {
+        isEnergyView = false;
         Energy.MoveToPostion(1);
     }
 
     void OnHealthRefillCanceled()
     {
+        isHealthView = false;
         Health.MoveToPostion(1);
     }
 

@@ -420,11 +420,11 @@ public class NewStoreScript : MonoBehaviour {
                 break;
 
             case 1:
-                EventString += ":Barrel";
+                EventString += ":Armor";
                 break;
 
             case 2:
-                EventString += ":Armor";
+                EventString += ":Barrel";
                 break;
 
             case 3:
@@ -464,11 +464,11 @@ public class NewStoreScript : MonoBehaviour {
                 break;
 
             case 1:
-                EventString += ":Barrel";
+                EventString += ":Armor";
                 break;
 
             case 2:
-                EventString += ":Armor";
+                EventString += ":Barrel";
                 break;
 
             case 3:
@@ -585,7 +585,7 @@ public class NewStoreScript : MonoBehaviour {
                 }
                 PreferenceManager.upgradeAirGunStabilityLevel(GunIndex, 1);
                 IsFromUpdate = true;
-                EventString += ":Barrel";
+                EventString += ":Armor";
                 OnStability();
                 break;
 
@@ -597,7 +597,7 @@ public class NewStoreScript : MonoBehaviour {
                 }
                 PreferenceManager.upgradeAirGunZoomLevel(GunIndex, 1);
                 IsFromUpdate = true;
-                EventString += ":Armor";
+                EventString += ":Barrel";
                 OnZoom();
                 break;
 
@@ -614,18 +614,22 @@ public class NewStoreScript : MonoBehaviour {
                 break;
         }
         IsFromUpdate = false;
+        int upgradedLevel = new[] { PreferenceManager.getAirGunDamageLevel(GunIndex), PreferenceManager.getAirGunStabilityLevel(GunIndex),
+            PreferenceManager.getAirGunZoomLevel(GunIndex), PreferenceManager.getAirGunCapacityLevel(GunIndex) }[UpdateId];
         if (CashUpgrade)
         {
             Constants.decrementPlayerCash(RquiredCash);
             flareobject.SetActive(true);
-            PlayServicesManager.UnlockAchievement("YOUR_ACHIEVEMENT_ID_LEVEL_MAX");
+            if (upgradedLevel == 9)
+                PlayServicesManager.UnlockAchievement("YOUR_ACHIEVEMENT_ID_LEVEL_MAX");
             ItemUpgradeManager.itemUpgraded(RquiredCash, 0);
             EventString += ":CashUpgrade";
         }
         else
         {
             Constants.decrementPlayerCoins(RequiredCoins);
-            PlayServicesManager.UnlockAchievement("YOUR_ACHIEVEMENT_ID_LEVEL_MAX");
+            if (upgradedLevel == 9)
+                PlayServicesManager.UnlockAchievement("YOUR_ACHIEVEMENT_ID_LEVEL_MAX");
             flareobject.SetActive(true);
             ItemUpgradeManager.itemUpgraded(0, RequiredCoins);
             EventString += ":GoldUpgrade";
@@ -728,10 +732,14 @@ public class NewStoreScript : MonoBehaviour {
     void setDownSpriteRifle(int ActiveIndex)
     {
         DownSpritesRifle[ActiveIndex].SetActive(true);
-        DownSpritesRifle[(ActiveIndex + 1) % 5].SetActive(false);
-        DownSpritesRifle[(ActiveIndex + 2) % 5].SetActive(false);
-        DownSpritesRifle[(ActiveIndex + 3) % 5].SetActive(false);
-        DownSpritesRifle[(ActiveIndex + 4) % 5].SetActive(false);
+        DownSpritesRifle[(ActiveIndex + 1) % 9].SetActive(false);
+        DownSpritesRifle[(ActiveIndex + 2) % 9].SetActive(false);
+        DownSpritesRifle[(ActiveIndex + 3) % 9].SetActive(false);
+        DownSpritesRifle[(ActiveIndex + 4) % 9].SetActive(false);
+        DownSpritesRifle[(ActiveIndex + 5) % 9].SetActive(false);
+        DownSpritesRifle[(ActiveIndex + 6) % 9].SetActive(false);
+        DownSpritesRifle[(ActiveIndex + 7) % 9].SetActive(false);
+        DownSpritesRifle[(ActiveIndex + 8) % 9].SetActive(false);
     }
     void setDownSpriteSpecial(int ActiveIndex)
     {

@@ -162,6 +162,15 @@ public class MenuExtraTests : GameTest
         Assert.Equal("Leaderboard not available", Text("rows0"));
         Run("key Escape", "wait 1");
         Assert.False(Shown("Leaderboard"));
+
+        // Opened while the board is still loading: the loading screen goes when the load fails.
+        Host.LoadScene("Menu");
+        Host.Step();
+        Run("send MainMenu OnLeaderboardPressed", "wait 1");
+        Assert.False(Shown("ConnectingScreen"));
+        Assert.Equal("Leaderboard not available", Text("rows0"));
+        Run("key Escape", "wait 1");
+        Assert.False(Shown("Leaderboard"));
         Assert.Empty(Host.Errors);
     }
 

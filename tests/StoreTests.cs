@@ -76,6 +76,15 @@ public class StoreTests : GameTest
         Assert.False(Shown(Iap.CoinsPanel));
         Assert.False(Shown(Store.UpgradeConfirmation));
         Assert.Equal("TankArea:Upgrades:Engine:CashUpgrade:UpgradeFail:IAPScreen", Constants.IAPEventFlowString);
+
+        // An upgrade left pending by the last run, in coins and cash, settles at the next start: too little cash keeps the coins.
+        ServerPreference.AddGold(1);
+        ItemUpgradeManager.setIsUpgradePending(1);
+        ItemUpgradeManager.setGoldDelta(1);
+        ItemUpgradeManager.setCashDelta(100);
+        Start();
+        Assert.Equal(1, ServerPreference.GetGold());
+        Assert.False(ItemUpgradeManager.getIsUpgradePending());
         Assert.Empty(Host.Errors);
     }
 
@@ -105,6 +114,7 @@ public class StoreTests : GameTest
         Constants.isComingFromTutorial = true; // the store's visit after the tutorial mission gives 50 coins
         Run("send MainMenu OnPlayButtonPressed", "send Store OnRifle", "send Store Rifle2", "wait 1");
         Assert.Equal("250", Text("GunPrice"));
+        Assert.Equal(new[] { "AK 47", "Auto Rifle" }, new[] { STATCONSTANTS.gunNames[5], STATCONSTANTS.gunNames[25] });
         Assert.True(Store.ButtonBuyGun.activeSelf);
         Assert.True(Store.ButtonBuyGun.transform.Find("Coins").gameObject.activeSelf);
         Assert.False(Store.ButtonquipGun.activeSelf);

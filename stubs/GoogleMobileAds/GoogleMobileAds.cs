@@ -36,6 +36,8 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() { return loaded; }
 
+        public void Destroy() { loaded = false; }
+
         public void Show()
         {
             if (!loaded) return;
