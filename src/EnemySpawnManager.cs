@@ -116,6 +116,7 @@ public class EnemySpawnManager : MonoBehaviour {
 			LMC.currentLevelData = lvlData;
 		
 		sadLvlManager = new SADLevelManager(LMC.currentLevelData);
+		levelManagerScript = new LevelManager();
 		
 		LMC.g_enemyUnitsRemaining = sadLvlManager.getTotalEnemies();
 		
@@ -233,7 +234,7 @@ public class EnemySpawnManager : MonoBehaviour {
 		}
 		
 		yield return new WaitForSeconds(levelCompleteOrBossShowDelay);
-		if(OnLevelCompleted != null)
+		if(OnLevelCompleted != null && LMC.gameplayOver == false)
 			OnLevelCompleted();
 	}
 	

@@ -305,6 +305,10 @@ public class HudScript : MonoBehaviour {
 		{
 			hBarSprite.color = Color.red;
 		}
+		else if(healthPercent >= 0.6f)
+		{
+			hBarSprite.color = Color.white;
+		}
 	}
 
 	public void updateHealthBar(float hp)
@@ -319,6 +323,10 @@ public class HudScript : MonoBehaviour {
 		{
 			hBarSprite.color = Color.red;
 		}
+		else if(hp >= 0.6f)
+		{
+			hBarSprite.color = Color.white;
+		}
 	}
 
 	void setPowerValues()
@@ -327,7 +335,7 @@ public class HudScript : MonoBehaviour {
 		{
 			pAirstrikePower = 99;
 		}
-		else if (PreferenceManager.getAirStrikeLevel() > 12)
+		else if (PreferenceManager.getAirStrikeLevel() > 6)
 		{
 			pAirstrikePower = 66;
 		}
@@ -340,7 +348,7 @@ public class HudScript : MonoBehaviour {
 		{
 			pInvulPower = 99;
 		}
-		else if (PreferenceManager.getInvisiabilityLevel() > 12)
+		else if (PreferenceManager.getInvisiabilityLevel() > 6)
 		{
 			pInvulPower = 66;
 		}
@@ -353,7 +361,7 @@ public class HudScript : MonoBehaviour {
 		{
 			pMinesPower = 99;
 		}
-		else if (PreferenceManager.getMinesLevel() > 12)
+		else if (PreferenceManager.getMinesLevel() > 6)
 		{
 			pMinesPower = 66;
 		}

@@ -225,22 +225,22 @@ public class LevelManager
 					id = ENEMY_T1;
 					mEnemyUnitsT1--;
 				}
-				else if(rand > mEnemyRangeT1 && rand < mEnemyRangeT2)
+				else if(rand >= mEnemyRangeT1 && rand < mEnemyRangeT2)
 				{
 					id = ENEMY_T2;
 					mEnemyUnitsT2--;
 				}
-				else if(rand > mEnemyRangeT2 && rand < mEnemyRangeT3)
+				else if(rand >= mEnemyRangeT2 && rand < mEnemyRangeT3)
 				{
 					id = ENEMY_T3;
 					mEnemyUnitsT3--;
 				}
-				else if(rand > mEnemyRangeT3 && rand < mEnemyRangeT4)
+				else if(rand >= mEnemyRangeT3 && rand < mEnemyRangeT4)
 				{
 					id = ENEMY_T4;
 					mEnemyUnitsT4--;
 				}
-				else if(rand > mEnemyRangeT4 && rand < mEnemySquadRange)
+				else if(rand >= mEnemyRangeT4 && rand < mEnemySquadRange)
 				{
 					id = -1;//Call Squad method
 					mTotalSquads--;
@@ -323,10 +323,10 @@ public class LevelManager
 	public int calculateStageCompletionCash ()
 	{
 		float hiddenBonus = Zaltarex.SampleClassLibrary.Methods.getRandomNumber(500,700)/1000f;
-		float total = Constants.kill_count_copter*getEnemyHealth(3) + Constants.kill_count_tank*getEnemyHealth(4) + Constants.kill_count_soldier*getEnemyHealth(ENEMY_T1);
+		float total = Constants.kill_count_copter*getEnemyHealth(3) + Constants.kill_count_tank*getEnemyHealth(ENEMY_T2) + Constants.kill_count_soldier*getEnemyHealth(ENEMY_T1);
 		int bonuscash =(int) (hiddenBonus*total);
 		if(getBossStatus())
-			bonuscash += (int)getEnemyHealth(4);
+			bonuscash += (int)getEnemyHealth(ENEMY_BOSS);
 		
 		return bonuscash;
 	}

@@ -150,7 +150,6 @@ public class LevelWinFail : MonoBehaviour {
 	
 	public void OnRetry()
 	{
-        ShowAdd();
         
         Constants.reset();
         
@@ -164,6 +163,7 @@ public class LevelWinFail : MonoBehaviour {
                 switch (code)
                 {
                     case ServerConstants.ResponceStatusCodes.Success:
+                        ShowAdd();
                         EnergyManager.UseEnergy();
 
                         Constants.Bullet_Fired = 0;

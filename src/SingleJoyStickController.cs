@@ -42,6 +42,7 @@ public class SingleJoyStickController : MonoBehaviour {
 	void OnDisable()
 	{
 		joystick.JoystickMovedEvent -= OnMove;
+		joystick.FingerLiftedEvent -= OnFingerLifted;
 	}
 
 	

@@ -131,7 +131,6 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
 		Tank3DTurretRotationMonitor.OnLeftDone -= OnLeftDone;
 		LeanTween.moveLocal(Right.gameObject, Right.localPosition + (Vector3.right * 20f) , 0.5f).setLoopPingPong();
 		SetText("Move the joystick rightwards to rotate turret to its right");
-		OnRightDone();
 
 		GAManager.LogDesignEvent("Welcome:Play:Battle:Joystick");
 	}
@@ -241,6 +240,7 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
 			FireButton.gameObject.SetActive(true);
 			Vector3 residual = FireButton.localPosition;
 			residual.Set(-150, FireButton.localPosition.y, FireButton.localPosition.z);
+			FireButton.localPosition = residual;
 			LeanTween.scale(FireButton.gameObject, Vector2.one * 0.7f, 0.5f).setLoopPingPong();
 			ZoomDone = true;
 

@@ -37,13 +37,17 @@ public class Tank3DSAMCannon : MonoBehaviour {
 	
     void OnEnable()
     {
-        StartCoroutine("FireRoutine");
+        if (!IsFiring)
+            StartCoroutine("FireRoutine");
     }
 
     #endregion
 
+    // A shot in flight is finished; a cannon disabled then hands over to no sibling.
     void OnDisable()
     {
+        if (!IsFiring)
+            StopCoroutine("FireRoutine");
     }
 
     IEnumerator FireRoutine()
@@ -96,6 +100,8 @@ public class Tank3DSAMCannon : MonoBehaviour {
 		WarningDisc.gameObject.SetActive(false);
 		
 		IsFiring = false;
+		if (!enabled)
+			yield break;
 		
 		// After the pause, every other cannon under the same parent is enabled and this one
 		// disabled. Each enable restarts FireRoutine.

@@ -16,7 +16,7 @@ public class Tank3DSAMController : MonoBehaviour {
 
     /// <summary>
     /// When the player leaves the trigger, the first child cannon is disabled. Entering enables it,
-    /// which starts a shot.
+    /// which starts a shot unless one is still in flight.
     /// </summary>
     void OnTriggerExit(Collider other)
 	{

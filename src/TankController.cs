@@ -211,7 +211,7 @@ public class TankController : MonoBehaviour {
 			 no_Wheel_Time += Time.deltaTime;
 			if (no_Wheel_Time >= NO_WHEEL_LIMIT)
 			{
-				transform.Translate(0, 1, 0);
+				transform.Translate(0, 1, 0, Space.World);
 				 transform.rotation = Quaternion.Euler(0, transform.rotation.eulerAngles.y, 0);	
 		       		 no_Wheel_Time = 0;
 			}

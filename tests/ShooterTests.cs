@@ -12,6 +12,7 @@ public class ShooterTests : GameTest
         var d = new LevelData { missionType = type, SADLevelPosition = position, PABLevelPosition = position, PABEscapeCount = 2, enemyCount = counts, startDelay = 1 };
         d.levelTime = Methods.calculateSum(counts);
         Host.Build(() => s = Scenes.BuildShooter(d, 5));
+        s.Switcher.lvlData = new LevelData(); // the scene's own test-mode data, not the level played
         Host.Step();
     }
 
@@ -87,13 +88,13 @@ public class ShooterTests : GameTest
         Assert.Empty(GameObject.FindGameObjectsWithTag("enemy"));
         Assert.Equal("5/5", s.Hud.txtEnemyCount.text);
         Assert.False(On(s.Result.gameObject));
-        Run("wait 3");
+        for (int i = 0; i < 250 && !On(s.Result.gameObject); i++) Host.Step();
         Assert.True(On(s.Result.WinText));
         Assert.True(On(s.Result.GoldMedal));
         Assert.False(s.Look.enabled);
         Assert.Equal(5, PreferenceManager.getLevelNumber());
-        Run("send LevelCompleteFail OnNext");
-        Assert.False(On(s.Result.gameObject));
+        Run("send LevelCompleteFail OnNext", "wait 3");
+        Assert.False(On(s.Result.gameObject)); // the level completes once
         Assert.True(s.Look.enabled);
         Assert.Empty(Host.Errors);
     }
@@ -131,13 +132,16 @@ public class ShooterTests : GameTest
         Assert.Equal(0, first.calculateStageCompletionCash());
         Constants.kill_count_soldier = 10;
         Assert.InRange(first.calculateStageCompletionCash(), 50, 71);
+        Constants.kill_count_soldier = 0;
+        Constants.kill_count_tank = 10;
+        Assert.InRange(first.calculateStageCompletionCash(), 500, 700);
+        Constants.kill_count_tank = 0;
         var boss = new LevelManager(20);
         Assert.Equal(9, boss.getEnemyTankCount());
         Assert.Equal(5, boss.getEnemyCommandoCount());
         Assert.Equal(600, boss.getEnemyHealth(5));
         Assert.Equal(8, boss.calculateStagebonus(70));
-        Constants.kill_count_soldier = 0;
-        Assert.Equal((int)boss.getEnemyHealth(4), boss.calculateStageCompletionCash());
+        Assert.Equal((int)boss.getEnemyHealth(5), boss.calculateStageCompletionCash());
     }
 
     [Fact]

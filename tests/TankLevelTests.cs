@@ -107,11 +107,11 @@ public class TankLevelTests : GameTest
         Input.SetKey(KeyCode.UpArrow, false);
 
         foreach (var w in Tank.GetComponentsInChildren<WheelCollider>()) w.isGrounded = false;
-        Tank.transform.rotation = Quaternion.Euler(0, 30, 60);
+        Tank.transform.rotation = Quaternion.Euler(0, 30, 180);
         Run("wait 4.9");
         Assert.Equal(0, Tank.transform.position.y);
         Run("wait 0.2");
-        Assert.Equal(0.5f, Tank.transform.position.y, 3);
+        Assert.Equal(1, Tank.transform.position.y, 3);
         Assert.Equal(1, Tank.transform.up.y, 3);
         Assert.Equal(30, Tank.transform.eulerAngles.y, 1);
     }
@@ -245,7 +245,7 @@ public class TankLevelTests : GameTest
         Assert.Empty(Host.Errors);
     }
 
-    // Power-ups cost 33 of 100 power; a coin refills it, not without coins.
+    // Power-ups cost 33 of 100 power (66 from level 7); a coin refills it, not without coins.
     [Fact]
     public void PowerUpsAndRefill()
     {
@@ -264,6 +264,14 @@ public class TankLevelTests : GameTest
         Assert.Equal(0, ServerPreference.GetGold());
         Run("wait 2.1", "send Hud OnMinesPressed", "send Hud OnMinesPressed", "send Hud OnAirStrikePressed", "send Hud OnPowerUpBtnPressed", "send Hud OnAirStrikePressed");
         Assert.False(strike.activeSelf);
+
+        // From power-up level 7 an air strike costs 66: after the mines (33) there is power for one, not two.
+        PlayerPrefs.SetInt("AirStrikeLevel", 7);
+        Level();
+        Run("send Hud OnMinesPressed", "send Hud OnAirStrikePressed");
+        Assert.True(Obj("Airstrike").activeSelf);
+        Run("wait 2.1", "send Hud OnAirStrikePressed");
+        Assert.False(Obj("Airstrike").activeSelf);
         Assert.Empty(Host.Errors);
     }
 }

@@ -80,6 +80,15 @@ public class TankMissionTests : GameTest
         Assert.Equal(80, Health);
         MoveTo(3, 20);
         Assert.False(Cannon(1).enabled);
+
+        // Back in while its rocket flies: no second rocket; out again: the rocket ends and no other cannon takes over.
+        MoveTo(3, 80);
+        Assert.True(Cannon(1).enabled);
+        Assert.Single(Host.Objects, o => o.name == "Rocket(Clone)");
+        MoveTo(3, 20);
+        Host.Run(8);
+        Assert.False(Cannon(1).enabled || Cannon(2).enabled);
+        Assert.Null(Obj("Rocket(Clone)"));
         Assert.Empty(Host.Errors);
     }
 
@@ -117,10 +126,13 @@ public class TankMissionTests : GameTest
         Host.Run(3);
         Assert.Equal("Move the joystick leftwards\nto rotate turret to its left", Text("TutorialText"));
         Assert.True(Obj("Left").activeSelf);
-        Run("stick -1 0", "wait 1.5", "lift", "wait 2");
+        Run("stick -1 0", "wait 1.5", "lift", "wait 3");
+        Assert.Equal("Move the joystick rightwards\nto rotate turret to its\nright", Text("TutorialText"));
+        Assert.True(Obj("Right").activeSelf);
+        Assert.False(Obj("fireBTN").activeSelf);
+        Run("stick 1 0", "wait 1.4", "lift", "wait 3");
         Assert.Equal("Aim and hit fire button to\neliminate enemy", Text("TutorialText"));
         Assert.True(Obj("Tank1").activeSelf && Obj("fireBTN").activeSelf);
-        Run("stick 1 0", "wait 1.4", "lift");
         Fire(5);
         Host.Run(3);
         Assert.Equal("Good Job! Continue following\nthe arrow trail", Text("TutorialText"));
