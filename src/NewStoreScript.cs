@@ -639,13 +639,13 @@ public class NewStoreScript : MonoBehaviour {
         if (checkUpgradeAchievements(GunIndex))
             PlayServicesManager.UnlockAchievement("YOUR_ACHIEVEMENT_ID_UPGRADE_MASTER");
 
-        bool flag = true;
+        bool allMaxed = true;
         for (int i = 0; i < 12; i++)
         {		    
-			flag = flag && checkUpgradeAchievements (i);
+			allMaxed = allMaxed && checkUpgradeAchievements (i);
         }
 
-        if(flag)
+        if(allMaxed)
             PlayServicesManager.UnlockAchievement("YOUR_ACHIEVEMENT_ID_UPGRADE_CHAMP");
 
         updateCashCoin();
@@ -1136,8 +1136,8 @@ public class NewStoreScript : MonoBehaviour {
     }
     void onUpgradeGunPressed()
     {
-        int reqCoins = getNewGunUpgradePrice(gunMoveCounter + 1);
-        if (Constants.getPlayerCash() >= reqCoins)
+        int reqCash = getNewGunUpgradePrice(gunMoveCounter + 1);
+        if (Constants.getPlayerCash() >= reqCash)
         {
             if (!PreferenceManager.getStoreTutorialShown())
             {
@@ -1146,7 +1146,7 @@ public class NewStoreScript : MonoBehaviour {
                     OnGunUpgraded();
                 }
             }
-            Constants.decrementPlayerCash(reqCoins);
+            Constants.decrementPlayerCash(reqCash);
             upgradeReloadTime(gunMoveCounter + 1);
             GA.API.Design.NewEvent(
                                           "Level" + PreferenceManager.getLevelNumber().ToString() +
