@@ -1444,8 +1444,8 @@ public class NewStoreScript : MonoBehaviour {
             Constants.setPlayerCash(0);
         }
 
-        Constants.AnimateText(this, txtPlayerCoins, System.Convert.ToInt32(((txtPlayerCoins.text))), Constants.getPlayerCoins(), 1);
-        Constants.AnimateText(this, txtPlayerCash, System.Convert.ToInt32(((txtPlayerCash.text))), Constants.getPlayerCash(), 1);
+        Constants.AnimateText(this, txtPlayerCoins, System.Convert.ToInt32(txtPlayerCoins.text), Constants.getPlayerCoins(), 1);
+        Constants.AnimateText(this, txtPlayerCash, System.Convert.ToInt32(txtPlayerCash.text), Constants.getPlayerCash(), 1);
     }
     public void updateHealthShieldText()
     {
@@ -1511,7 +1511,7 @@ public class NewStoreScript : MonoBehaviour {
         float minValue = STATCONSTANTS.GunMinReloadTime[id - 1];
         float maxValue = STATCONSTANTS.GunMaxReloadTime[id - 1];
 
-        float scale = 1.0f - (((minValue - getReloadTime(id)) / (minValue - maxValue)));
+        float scale = 1.0f - (minValue - getReloadTime(id)) / (minValue - maxValue);
         gunUpgradeBarSprite.transform.localScale = new Vector3(scale, 1.0f, 1.0f);
 
         Debug.Log("Upgrade price : " + getReloadTime(id));
