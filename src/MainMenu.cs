@@ -211,9 +211,9 @@ public class MainMenu : MonoBehaviour
             GunsModel.MoveToPostion(0, false, .5f);
             CategoryUpgradeSection.MoveToPostion(0, false, .7f);
             workshopTouchHandler.enableTouchHandler();
-            var b = FindObjectOfType(typeof(AnimateTweenUsingPositionRotationArray)) as AnimateTweenUsingPositionRotationArray;
-            b.transform.localPosition = b.positionTarget[0];
-            b.transform.localRotation = Quaternion.Euler(b.rotationTarget[0]);
+            var workshopCamTween = FindObjectOfType(typeof(AnimateTweenUsingPositionRotationArray)) as AnimateTweenUsingPositionRotationArray;
+            workshopCamTween.transform.localPosition = workshopCamTween.positionTarget[0];
+            workshopCamTween.transform.localRotation = Quaternion.Euler(workshopCamTween.rotationTarget[0]);
             FindObjectOfType<MenuDoorOpenPlayButtonHook>().ForceSetHasPlayed();
             MenuTankTrackScript.ShakeEnabled = true;
         }
@@ -235,14 +235,14 @@ public class MainMenu : MonoBehaviour
         }
         Constants.Current_Scene = Constants.Android_Scene.MENU;
 
-        var currentPurchasedUpgradePoints = 1;
-        var currentEarnedUpgradePoints = 1;
-        var level = PreferenceManager.getXP_LEVEL(ref currentPurchasedUpgradePoints, ref currentEarnedUpgradePoints);
+        var xpInLevel = 1;
+        var xpLevelNeeds = 1;
+        var level = PreferenceManager.getXP_LEVEL(ref xpInLevel, ref xpLevelNeeds);
 
         levelNumber.text = "" + level;
         levelBar.localScale = new Vector3(
-            (float) currentPurchasedUpgradePoints /
-            (float) currentEarnedUpgradePoints,
+            (float) xpInLevel /
+            (float) xpLevelNeeds,
             1,
             1);
 
@@ -541,9 +541,9 @@ public class MainMenu : MonoBehaviour
         }
     }
 
-    void updateCash(int c)
+    void updateCash(int amount)
     {
-        print("Coins bought" + c);
+        print("Coins bought" + amount);
         reloadCash();
     }
 
