@@ -784,7 +784,7 @@ public class MouseLook : MonoBehaviour
         cg2Sound = gunSounds[(selectedGun * 2) + 1];
     }
 
-    public void PlayKillShot(RaycastHit pos)
+    public void PlayKillShot(RaycastHit hit)
     {
         if (LMC.g_enemyUnitsRemaining < 1)
         {
@@ -794,7 +794,7 @@ public class MouseLook : MonoBehaviour
             }
             hud.gameItems.SetActive(false);
             hud.hudItems.SetActive(false);
-            StartCoroutine(killShot(pos));
+            StartCoroutine(killShot(hit));
 
             hud.hudItems.SetActive(false);
         }
