@@ -240,7 +240,7 @@ public class MouseLook : MonoBehaviour
     {
         if (Constants.discountedWeaponInfo != null && Constants.shouldShowPromoWeapon && !Constants.hasPlayedWithPromo)
         {
-            GunSelected = (int)Constants.discountedWeaponInfo.id - 1;
+            GunSelected = Constants.discountedWeaponInfo.id - 1;
             promoPanel.SetActive(true);
         }
         else
@@ -295,9 +295,9 @@ public class MouseLook : MonoBehaviour
     {
     }
 
-    void OnEnable() { canFire = true; ((GestureRecognizerTS<DragGesture>)drag).OnGesture += OnDrag; }
+    void OnEnable() { canFire = true; drag.OnGesture += OnDrag; }
 
-    void OnDisable() { ((GestureRecognizerTS<DragGesture>)drag).OnGesture -= OnDrag; }
+    void OnDisable() { drag.OnGesture -= OnDrag; }
 
     void ShakeZoom()
     {
