@@ -343,7 +343,7 @@ public class MouseLook : MonoBehaviour
             if (Methods.isPaused())
                 return;
 
-            if (isMovementDisabled)                         // For TS-19
+            if (isMovementDisabled)
                 return;
 
             OnTap();
@@ -720,7 +720,7 @@ public class MouseLook : MonoBehaviour
         if (Methods.isPaused())
             return;
 
-        if (isMovementDisabled)                         // For TS-19
+        if (isMovementDisabled)
             return;
 
         isTouchOver = false;
@@ -832,7 +832,7 @@ public class MouseLook : MonoBehaviour
         Constants.BeginPressed = true;
         LevelSwitcher.startMovement();
 
-        isMovementDisabled = false;         // TS-19
+        isMovementDisabled = false;
 
         if (PreferenceManager.getStoreTutorialShown() && Constants.Selected_Level == 1)     // Game level 1 tutorial
         {
