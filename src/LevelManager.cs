@@ -323,7 +323,7 @@ public class LevelManager
 	public int calculateStageCompletionCash ()
 	{
 		float hiddenBonus = Zaltarex.SampleClassLibrary.Methods.getRandomNumber(500,700)/1000f;
-		float total = Constants.kill_count_copter*getEnemyHealth(3) + Constants.kill_count_tank*getEnemyHealth(ENEMY_T2) + Constants.kill_count_soldier*getEnemyHealth(ENEMY_T1);
+		float total = Constants.kill_count_copter*getEnemyHealth(ENEMY_T3) + Constants.kill_count_tank*getEnemyHealth(ENEMY_T2) + Constants.kill_count_soldier*getEnemyHealth(ENEMY_T1);
 		int bonuscash =(int) (hiddenBonus*total);
 		if(getBossStatus())
 			bonuscash += (int)getEnemyHealth(ENEMY_BOSS);
