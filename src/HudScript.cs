@@ -509,7 +509,7 @@ public class HudScript : MonoBehaviour {
 	{
 		hudCamera.enabled = false;
 		hudCamera.enabled = true;
-		hudCamera.camera.cullingMask |= 1 << (LayerMask.NameToLayer("HUDLayer") & 31);
+		hudCamera.camera.cullingMask |= 1 << LayerMask.NameToLayer("HUDLayer");
 	}
 
 }
