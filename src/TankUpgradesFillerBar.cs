@@ -38,7 +38,7 @@ public class TankUpgradesFillerBar : FillerBar
             base.updateBar(true);
             if(UpgradeNextValueBar != null)
             {
-                float incrementScale = ((value - stepCount) - (float)min) / ((float)max - (float)min);
+                float incrementScale = ((value - stepCount) - min) / (max - min);
     
                 if (incrementScale > 1) incrementScale = 1;
                 if (incrementScale < 0) incrementScale = 0;
@@ -50,7 +50,7 @@ public class TankUpgradesFillerBar : FillerBar
            base.updateBar();
             if (UpgradeNextValueBar != null)
             {
-                float incrementScale = ((value + stepCount) - (float)min) / ((float)max - (float)min);
+                float incrementScale = ((value + stepCount) - min) / (max - min);
 
                 if (incrementScale > 1) incrementScale = 1;
                 if (incrementScale < 0) incrementScale = 0;
