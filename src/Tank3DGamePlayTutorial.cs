@@ -238,9 +238,9 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
 			SetText("While in zoom, aim and press fire button to eliminate enemy threat");
 			ZoomArrow.gameObject.SetActive(false);
 			FireButton.gameObject.SetActive(true);
-			Vector3 residual = FireButton.localPosition;
-			residual.Set(-150, FireButton.localPosition.y, FireButton.localPosition.z);
-			FireButton.localPosition = residual;
+			Vector3 firePosition = FireButton.localPosition;
+			firePosition.Set(-150, FireButton.localPosition.y, FireButton.localPosition.z);
+			FireButton.localPosition = firePosition;
 			LeanTween.scale(FireButton.gameObject, Vector2.one * 0.7f, 0.5f).setLoopPingPong();
 			ZoomDone = true;
 
