@@ -79,23 +79,23 @@ public class TankController : MonoBehaviour {
 	public void followTurret()
 	{
 		float angle = (transform.rotation.eulerAngles.y + 360) % 360;
-		float angle1 = (TankTurret.transform.rotation.eulerAngles.y + 360) % 360;
-		angle -= angle1;
-		angle1 -= angle1;
+		float turretAngle = (TankTurret.transform.rotation.eulerAngles.y + 360) % 360;
+		angle -= turretAngle;
+		turretAngle -= turretAngle;
 		// Folded into -180..180 so the shorter turn is chosen. Example: hull 350 and turret 10
 		// give -20, which is a right pivot.
 		if (angle < -180) angle += 360;
 		if (angle > 180) angle -= 360;
-		if (angle1 + NO_WHEEL_LIMIT > Mathf.Abs(angle))
+		if (turretAngle + NO_WHEEL_LIMIT > Mathf.Abs(angle))
 		{
 			moveForward();
 		}
-		else if (angle > angle1)
+		else if (angle > turretAngle)
 		{
 			speedLeft = -forwardTorque * steerTorque * steerBiasLow;
 			speedRight = forwardTorque * steerTorque * steerBiasHigh * 1.1f;
 		}
-		else if (angle < angle1)
+		else if (angle < turretAngle)
 		{
 			speedLeft = forwardTorque * steerTorque * steerBiasHigh;
 			speedRight = -forwardTorque * steerTorque * steerBiasLow;
@@ -244,13 +244,13 @@ public class TankController : MonoBehaviour {
 			rightChain.renderer.material.mainTextureOffset = new Vector2(0, currentOffsetYRight);
 
 		//spinning the tires
-		foreach (GameObject o in rightTires)
+		foreach (GameObject tire in rightTires)
 		{
-			o.transform.Rotate(rightMiddle.rpm * tireDispTorque * Time.deltaTime, 0, 0);
+			tire.transform.Rotate(rightMiddle.rpm * tireDispTorque * Time.deltaTime, 0, 0);
 		}
-		foreach (GameObject o in leftTires)
+		foreach (GameObject tire in leftTires)
 		{
-			o.transform.Rotate(leftMiddle.rpm * tireDispTorque * Time.deltaTime, 0, 0);
+			tire.transform.Rotate(leftMiddle.rpm * tireDispTorque * Time.deltaTime, 0, 0);
 		}
 
 		// Reversing counts only when both middle wheels turn below -2 rpm. moveLeft and moveRight
