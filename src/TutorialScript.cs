@@ -360,8 +360,8 @@ public class TutorialScript : MonoBehaviour {
         enableCollider(btnHealthUp, true);
         enableCollider(btnPowerUp, true);
     }
-    void enableCollider(GameObject btn, bool flag)
+    void enableCollider(GameObject btn, bool isEnabled)
     {
-        btn.collider.enabled = flag;
+        btn.collider.enabled = isEnabled;
     }
 }
