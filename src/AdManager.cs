@@ -190,7 +190,7 @@ public class AdManager
 		{
 			// The tag lookup runs on every access and needs a GameObject tagged "UpsightManager"
 			// that carries an UpsightAdmanager.
-			return GameObject.FindGameObjectWithTag("UpsightManager").GetComponent<UpsightAdmanager>();;
+			return GameObject.FindGameObjectWithTag("UpsightManager").GetComponent<UpsightAdmanager>();
 		}
 	}
 	
