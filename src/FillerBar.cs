@@ -19,7 +19,7 @@ public class FillerBar : MonoBehaviour {
         if (range == 0)
             return;
 
-        float scale = ((float)value - (float)min) / (float)range;
+        float scale = (value - min) / range;
 
         if (scale > 1) scale = 1;
         if (scale <= 0) scale = 0;
@@ -37,7 +37,7 @@ public class FillerBar : MonoBehaviour {
         if (range == 0)
             return;
 
-        float scale = ((float)value - (float)min) / (float)range;
+        float scale = (value - min) / range;
 
         if (scale > 1) scale = 1;
         if (scale <= 0) scale = 0;
@@ -55,7 +55,7 @@ public class FillerBar : MonoBehaviour {
         if (range == 0)
             return;
 
-        float scale = ((float)value - (float)min) / (float)range;
+        float scale = (value - min) / range;
 
         if (scale > 1) scale = 1;
         if (scale <= 0) scale = 0;

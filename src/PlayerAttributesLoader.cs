@@ -17,7 +17,7 @@ public class PlayerAttributesLoader : MonoBehaviour {
 		// discounted weapon's id, which is also 1-based.
 		int selectedGun = PreferenceManager.getSelectedGun() - 1;
 		if(Constants.retryWithPromoTank && Constants.discountedWeaponInfo != null)
-			selectedGun = (int)Constants.discountedWeaponInfo.id - 1;
+			selectedGun = Constants.discountedWeaponInfo.id - 1;
 		 
 		// The tanks array needs one entry per gun number, in the same order.
 		tank = tanks[selectedGun];
