@@ -14,13 +14,13 @@ public class tempEvent : MonoBehaviour {
 	void OnClick(){
 		if(name.Equals("fireBTN"))
 		{
-			GameObject[] ps;
-			ps = GameObject.FindGameObjectsWithTag("PlayerTank");
-			foreach(GameObject obj in ps)
+			GameObject[] playerTanks;
+			playerTanks = GameObject.FindGameObjectsWithTag("PlayerTank");
+			foreach(GameObject playerTank in playerTanks)
 			{
-				if(obj.name.Equals("PlayerTank"))
+				if(playerTank.name.Equals("PlayerTank"))
 				{
-					obj.GetComponent<TankController>().fireRocket();
+					playerTank.GetComponent<TankController>().fireRocket();
 					GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraEffects>().fireShakeCamera();
 				}
 			}
@@ -46,14 +46,14 @@ public class tempEvent : MonoBehaviour {
 		canFire = false;
 		reloadTime = 0.0f;
 		reloadBar.fillAmount = 0.0f;
-		GameObject[] ps;
-		ps = GameObject.FindGameObjectsWithTag("PlayerTank");
-		foreach(GameObject obj in ps)
+		GameObject[] playerTanks;
+		playerTanks = GameObject.FindGameObjectsWithTag("PlayerTank");
+		foreach(GameObject playerTank in playerTanks)
 		{
 			// Every tagged object whose name contains "PlayerTank" fires.
-			if(obj.name.Contains("PlayerTank"))
+			if(playerTank.name.Contains("PlayerTank"))
 			{
-				obj.GetComponent<TankController>().fireRocket();
+				playerTank.GetComponent<TankController>().fireRocket();
 				GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraEffects>().fireShakeCamera();
 			}
 		}
