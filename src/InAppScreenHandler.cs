@@ -38,9 +38,9 @@ public class InAppScreenHandler : MonoBehaviour
 		InAppHandler.CashPurchased-=updateCash;
 	}
 
-	void updateCash(int c)
+	void updateCash(int amount)
 	{
-		print("Coins bought"+c);
+		print("Coins bought"+amount);
 		reloadCash();
 	}
 

@@ -34,7 +34,7 @@ public class ItemUpgradePanel : MonoBehaviour
             {
                 case ServerConstants.ResponceStatusCodes.Success:
                     onComplete();
-                    Tank3DMenuTutorialManager.SetPostPlayTutorialDone((Tank3DMenuTutorialManager.PlayStep.COIN_UPGRADE));
+                    Tank3DMenuTutorialManager.SetPostPlayTutorialDone(Tank3DMenuTutorialManager.PlayStep.COIN_UPGRADE);
                     break;
 
                 case ServerConstants.ResponceStatusCodes.StoreNotEnoughCash:
