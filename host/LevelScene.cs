@@ -54,7 +54,7 @@ public static partial class Scenes
         loader.tanks = Each(4, i => PlayerTank(loader, stick, move, aim, marker));
         var toggle = Kit.Add<TmpJoyControl>("JoystickButton", hudCam);
         bool promo = Constants.retryWithPromoTank && Constants.discountedWeaponInfo != null; // the loader's choice
-        toggle.tank = loader.tanks[Mathf.Clamp((promo ? (int)Constants.discountedWeaponInfo.id : PreferenceManager.getSelectedGun()) - 1, 0, 3)];
+        toggle.tank = loader.tanks[Mathf.Clamp((promo ? Constants.discountedWeaponInfo.id : PreferenceManager.getSelectedGun()) - 1, 0, 3)];
         toggle.SingleJoystick = loader.SingleJoystick;
         toggle.DoubleJoystick = sticks;
 
