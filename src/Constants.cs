@@ -60,11 +60,17 @@ public static class Constants
         kill_count_classic1 = kill_count_classic2 = kill_count_planeMg = kill_count_planeRocket = kill_count_bomberMirage = 0;
     }
 
-    // Kill points of the units killed in this level (counts by LMC.ENEMY_UNIT order).
+    // The units killed in this level, counted by LMC.ENEMY_UNIT order.
+    public static int[] getKillCounts()
+    {
+        return new int[] { kill_count_soldier, kill_count_commando, kill_count_humv, kill_count_copter, kill_count_tank };
+    }
+
+    // Kill points of the units killed in this level.
     public static int getLevelKP()
     {
         LevelData killed = new LevelData();
-        killed.enemyCount = new int[] { kill_count_soldier, kill_count_commando, kill_count_humv, kill_count_copter, kill_count_tank };
+        killed.enemyCount = getKillCounts();
         return LMC.calculateKp(killed);
     }
 

@@ -44,7 +44,7 @@ public class SADLevelManager
 	// Only kinds with units left to beat are drawn: the level's count less those killed and those on their way.
 	public int generatePABEnemyId()
 	{
-		int[] killed = { Constants.kill_count_soldier, Constants.kill_count_commando, Constants.kill_count_humv, Constants.kill_count_copter, Constants.kill_count_tank };
+		int[] killed = Constants.getKillCounts();
 		for (int i = 0; i < remaining.Length; i++)
 			remaining[i] = levelData.enemyCount[i] - killed[i];
 		foreach (EnemyScript enemy in Object.FindObjectsOfType(typeof(EnemyScript)))
